@@ -1,0 +1,118 @@
+namespace BeltaZa.Client.RichClient
+{
+   /// <summary>
+   /// Downloads run one after another on the calling thread, so DownloadAll blocks until the batch
+   /// ends.
+   /// </summary>
+   public class FileDownloader
+    {
+       private string tag = string.Empty;
+       private System.Collections.Generic.List<FileDownload> files;
+       public string Tag { get { return tag; } set { tag = value; } }
+
+       public delegate void FileDownloaderComplete(FileDownloader download);
+       private FileDownloaderComplete downloaderCompleted;
+       public event FileDownloaderComplete FileDownloaderCompleted
+       {
+           add { downloaderCompleted = (FileDownloaderComplete)System.Delegate.Combine(downloaderCompleted, value); }
+           remove { downloaderCompleted = (FileDownloaderComplete)System.Delegate.Remove(downloaderCompleted, value); }
+       }
+
+       public System.Collections.Generic.List<FileDownload> Files
+       {
+           get { return files; }
+       }
+
+       public FileDownloader(System.Collections.Generic.List<FileDownload> download)
+       {
+           files = download;
+       }
+
+       public void DownloadAll()
+       {
+           foreach (FileDownload file in files)
+           {
+               if (!file.Complete)
+               {
+                   Download(file);
+               }
+           }
+           // This fires once after every unfinished file has been tried, even if some failed.
+           // Listeners must check each file's Complete flag.
+           if (downloaderCompleted != null)
+           {
+               downloaderCompleted(this);
+           }
+       }
+
+       private void Download(FileDownload file)
+       {
+           
+           System.IO.Stream responseStream = null;
+           System.IO.MemoryStream _tempStream = null;
+           try {
+               System.Net.WebRequest request = System.Net.WebRequest.Create(file.Url);
+               System.Net.WebResponse response = request.GetResponse();
+
+               responseStream = response.GetResponseStream();
+               _tempStream = new System.IO.MemoryStream();
+
+               int chunk_size = 256;
+               byte[] chunk = new byte[chunk_size];
+               int bytesRead = responseStream.Read(chunk, 0, chunk_size);
+
+               while (bytesRead > 0)
+               {
+                   _tempStream.Write(chunk, 0, bytesRead);
+                   bytesRead = responseStream.Read(chunk, 0, chunk_size);
+               }
+           
+               responseStream.Close();
+               responseStream.Dispose();
+               responseStream = null;
+               request = null;
+               response = null;
+
+               try {
+                   System.IO.FileInfo dirReal = new System.IO.FileInfo(file.Path);
+                   if (!System.IO.Directory.Exists(dirReal.DirectoryName))
+                   {
+                       System.IO.Directory.CreateDirectory(dirReal.DirectoryName);
+                   }
+                   // Create overwrites an existing file. FileShare.Read lets others read it during
+                   // the write.
+                   System.IO.FileStream outputStream = new System.IO.FileStream(file.Path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
+                   // GetBuffer returns the whole internal buffer, which can be longer than the
+                   // data. Position equals the bytes written, so only that many are saved.
+                   outputStream.Write(_tempStream.GetBuffer(), 0, System.Convert.ToInt32(_tempStream.Position));
+                   outputStream.Close();
+                   outputStream.Dispose();
+                   outputStream = null;
+
+                   _tempStream.Close();
+                   _tempStream.Dispose();
+                   _tempStream = null;
+                   file.Complete = true;
+               }
+               catch
+               {
+                   // When MustSave is set, a failed save leaves Complete false and the downloaded
+                   // bytes are dropped. Otherwise the in-memory copy is handed to the file
+                   // instead.
+                   if (!file.MustSave)
+                   {
+                       file.Stream = _tempStream;
+                       file.Complete = true;
+                   }
+               }      
+
+           }
+           catch
+           {
+               // A failed download leaves Complete false, so a later DownloadAll call retries it.
+               return;
+           }        
+       }
+
+    }
+}

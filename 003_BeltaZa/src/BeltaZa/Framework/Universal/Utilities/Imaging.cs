@@ -1,0 +1,67 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace BeltaZa.Framework.Universal.Utilities
+{
+    public class Imaging
+    {
+
+        public static Bitmap CreateThumbnail(string pOriginalFilePath, int pThumbnailWidth, int pThumbnailHeight)
+        {
+
+            Bitmap _thumbnailImage = null;
+
+
+            try
+            {
+                Bitmap originalBMP = new Bitmap(pOriginalFilePath);
+
+                ImageFormat originalFormat = originalBMP.RawFormat;
+
+                decimal resizePercent;
+                int thumbnailWidth = 0;
+                int thumbnailHeight = 0;
+
+                if (originalBMP.Width < pThumbnailWidth && originalBMP.Height < pThumbnailHeight) return originalBMP;
+
+
+                if (originalBMP.Width > originalBMP.Height)
+                {
+                    resizePercent = ((decimal)pThumbnailWidth / (decimal)originalBMP.Width);
+                    thumbnailWidth = pThumbnailWidth;
+                    decimal lnTemp = (decimal)originalBMP.Height * resizePercent;
+                    thumbnailHeight = (int)lnTemp;
+                }
+                else
+                {
+                    resizePercent = ((decimal)pThumbnailHeight / (decimal)originalBMP.Height);
+                    thumbnailHeight = pThumbnailHeight;
+                    decimal lnTemp = (decimal)originalBMP.Width * resizePercent;
+                    thumbnailWidth = (int)lnTemp;
+                }
+
+
+                _thumbnailImage = new Bitmap(thumbnailWidth, thumbnailHeight);
+
+                Graphics g = Graphics.FromImage(_thumbnailImage);
+                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                g.FillRectangle(Brushes.White, 0, 0, thumbnailWidth, thumbnailHeight);
+                g.DrawImage(originalBMP, 0, 0, thumbnailWidth, thumbnailHeight);
+
+
+                originalBMP.Dispose();
+
+
+
+            }
+            catch
+            {
+                return null;
+            }
+
+
+
+            return _thumbnailImage;
+        }
+    }
+}
