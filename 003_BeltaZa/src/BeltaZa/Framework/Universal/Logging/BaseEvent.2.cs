@@ -6,24 +6,8 @@ namespace BeltaZa.Framework.Universal.Logging
     /// <summary>
     /// Denotes a generic event which can occur withing the system
     /// </summary>
-    [Serializable]
-    public class BaseEvent
+    public partial class BaseEvent
     {
-        #region Constructor
-        
-        /// <summary>
-        /// Stamps each event at construction with the machine name and the local time, not UTC.
-        /// Type and Severity stay at their zero values, Exception and Error, until something sets
-        /// them.
-        /// </summary>
-        public BaseEvent()
-        {
-            SourceComputer      = Environment.MachineName;
-            CrashDate           = DateTime.Now;
-        }
-
-        #endregion
-
         #region Public Methods
 
         /// <summary>
@@ -55,24 +39,6 @@ namespace BeltaZa.Framework.Universal.Logging
 
         #region Public Properties
 
-        /// <summary>
-        /// The type of log event, default is log message, exceptions are also an option
-        /// </summary>
-        public BeltaZa.Framework.Universal.Enums.Enums.LogType Type
-        {
-            get;
-            set;
-        }
-
-        /// <summary>
-        /// The severity of the log event, default is information
-        /// </summary>
-        public BeltaZa.Framework.Universal.Enums.Enums.LogSeverity Severity
-        {
-            get;
-            set;
-        }
-        
         /// <summary>
         /// The reason - text details as insertion codes
         /// </summary>
@@ -127,7 +93,7 @@ namespace BeltaZa.Framework.Universal.Logging
         /// This is used by the text log writer
         /// </summary>
         /// <returns></returns>
-        protected string GenerateBaseEventLogText()
+        protected string GenerateIntegrityEventLogText()
         {
             StringBuilder eventData     = new StringBuilder();
             eventData.Append("Application integrity logging message");

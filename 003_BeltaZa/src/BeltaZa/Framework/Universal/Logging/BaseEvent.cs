@@ -14,7 +14,7 @@ namespace BeltaZa.Framework.Universal.Logging
 	/// Description of BaseEvent.
 	/// </summary>
 	[Serializable]
-	public class BaseEvent
+	public partial class BaseEvent
 	{
         /// <summary>
         /// The timestamp is local time taken when the object is created, before GatherInformation
@@ -44,6 +44,8 @@ namespace BeltaZa.Framework.Universal.Logging
 			// Machine, process and address are filled in on every construction. Setters can
 			// overwrite them afterwards.
 			GatherInformation();
+            SourceComputer      = Environment.MachineName;
+            CrashDate           = DateTime.Now;
 		}
 		
 		public DateTime TimeStamp
