@@ -55,8 +55,8 @@ namespace BeltaZa.Client.RichClient.Reminder
             this.lblSettings = new System.Windows.Forms.Label();
             this.mainLabelTitle = new System.Windows.Forms.Label();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.closeButton = new BeltaZa.Client.RichClient.Reminder.SkinButtonCancel();
-            this.startButton = new BeltaZa.Client.RichClient.Reminder.SkinButton();
+            this.closeButton = new BeltaZa.Client.RichClient.SkinButtonCancel();
+            this.startButton = new BeltaZa.Client.RichClient.SkinButton();
             ((System.ComponentModel.ISupportInitialize)(this.picMain)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
