@@ -259,6 +259,14 @@ namespace BeltaZa.Client.RichClient
         {
             var configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             var section = (ClientSettingsSection)configuration.GetSection(SettingsSection);
+            // A configuration file without application settings gets the section.
+            if (section == null)
+            {
+                if (configuration.SectionGroups["applicationSettings"] == null)
+                    configuration.SectionGroups.Add("applicationSettings", new ApplicationSettingsGroup());
+                section = new ClientSettingsSection();
+                configuration.SectionGroups["applicationSettings"].Sections.Add("BeltaZa.Client.RichClient.Properties.Settings", section);
+            }
 
             SetValue(section, "BeltaZa_Client_RichClient_RichClientRef_RichClient", txtWebService.Text.Trim());
             SetValue(section, "ServerPath", txtServerPath.Text.Trim());

@@ -810,10 +810,10 @@ namespace BeltaZa.Client.RichClient
                     ResetPassword();
                     break;
                 case SetupMode.Proxy:
-                    // The proxy login is used from the next request on, as Program puts it in
-                    // place; it is saved with the login once the server accepts it.
+                    // The proxy login is used from the next request on; Proxy decrypts the
+                    // password it finds here. It is saved with the login once the server accepts it.
                     GlobalVariables.ProxyUsername = txtProxyUsername.Text;
-                    GlobalVariables.ProxyPassword = txtProxyPassword.Text;
+                    GlobalVariables.ProxyPassword = Encryption.Encryption.Encrypt(txtProxyPassword.Text, EncryptionKey);
                     GlobalVariables.ProxyDomain = txtProxyDomain.Text;
                     // A blank password box keeps the stored password.
                     if (IsFilled(txtUsername))
