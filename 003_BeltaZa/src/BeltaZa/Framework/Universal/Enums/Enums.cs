@@ -905,7 +905,9 @@ namespace BeltaZa.Framework.Universal.Enums
             /// <summary>
             /// Always flash the icon (don't care about manners)
             /// </summary>
-            Always = 2
+            Always = 2,
+            // Name the rich client uses for the member above
+            Off = Never
         }
 
         /// <summary>
@@ -1362,6 +1364,15 @@ namespace BeltaZa.Framework.Universal.Enums
             /// This user is not assigned to a rich client or smart client but is trying to connect to the software (web only)
             /// </summary>
             WebOnlyAccess = 15,
+            /// <summary>
+            /// Login was successful and reminders are to run
+            /// </summary>
+            Reminders = 16,
+            // Names the rich client uses for the members above
+            LoginSuccess = Success,
+            TrialExpired = RetailExpired,
+            MustChangePassword = SmartClientPasswordChange,
+            WebserviceConnectionIssue = ConnectionError,
 
         }
         /// <summary>
@@ -1466,7 +1477,21 @@ namespace BeltaZa.Framework.Universal.Enums
             /// <summary>
             /// New password doesnt have at least 2 alphanumeric characters, at least 10 characters long
             /// </summary>
-            InvalidNewStrongLongPassword = 5
+            InvalidNewStrongLongPassword = 5,
+            /// <summary>
+            /// New password is shorter than 2 characters
+            /// </summary>
+            PasswordTooShort = 6,
+            /// <summary>
+            /// New password is shorter than 8 characters or lacks a variety of characters
+            /// </summary>
+            HighComplexityRequired = 7,
+            /// <summary>
+            /// New password is shorter than 6 characters or lacks a variety of characters
+            /// </summary>
+            MediumComplexityRequired = 8,
+            // Name the rich client uses for the member above
+            OldPasswordIncorrect = InvalidOldPassword
         }
         /// <summary>
         /// Identifies how to handle password code in ManagementStudio: Currently uses encryption (MD5+AES)
@@ -1880,7 +1905,52 @@ namespace BeltaZa.Framework.Universal.Enums
             /// This member and WelcomeTargetBreak cannot be produced from text by ToReminderAction.
             /// </summary>
             WelcomeBreak = 23,
-            WelcomeTargetBreak = 24
+            WelcomeTargetBreak = 24,
+            /// <summary>
+            /// No reminder action yet, or the reminder engine was reset
+            /// </summary>
+            none = 0,
+            /// <summary>
+            /// Initial state of the rich client, before any reminder action
+            /// </summary>
+            MoreInformation = 25,
+            /// <summary>
+            /// Before a session
+            /// </summary>
+            Presession = 26,
+            /// <summary>
+            /// After a session, back to normal
+            /// </summary>
+            Postsession = 27,
+            /// <summary>
+            /// Session reminder escalated to its highest urgency
+            /// </summary>
+            Reminder_Session_Escalation = 28,
+            /// <summary>
+            /// Reminder ahead of a periodic session
+            /// </summary>
+            Reminder_Session_PrePeriodic = 29,
+            /// <summary>
+            /// Reminder ahead of a periodic micro break
+            /// </summary>
+            Reminder_MicroPause_PrePeriodic = 30,
+            // Names the rich client uses for the members above
+            ManualSession = SessionManual,
+            ManualMicropause = MicroManual,
+            Reminder_Session = SessionPeriodic,
+            Reminder_Session_TimeOfDay = SessionScheduled,
+            Reminder_Session_Keys = SessionKeyLimit,
+            Reminder_Session_Mouse = SessionMouseLimit,
+            Reminder_Session_KeyOrMouse = SessionKeyOrMouseLimit,
+            Reminder_Session_KeyAndMouse = SessionKeyAndMouseLimit,
+            Reminder_Session_Continuous = SessionTimeWithoutBreak,
+            Reminder_MicroPause_Periodic = MicroPeriodic,
+            Reminder_MicroPause_TimeOfDay = MicroScheduled,
+            Reminder_MicroPause_Keys = MicroKeyLimit,
+            Reminder_MicroPause_Mouse = MicroMouseLimit,
+            Reminder_MicroPause_KeyOrMouse = MicroKeyOrMouseLimit,
+            Reminder_MicroPause_KeyAndMouse = MicroKeyAndMouseLimit,
+            Reminder_MicroPause_Continuous = MicroTimeWithoutBreak
         }
 
         /// <summary>
@@ -2085,7 +2155,12 @@ namespace BeltaZa.Framework.Universal.Enums
             /// <summary>
             /// Exit button unavailable in activities (corporate patients only)
             /// </summary>
-            Forbidden = 1
+            Forbidden = 1,
+
+            /// <summary>
+            /// Exit allowed only from the main window, not from the system tray menu
+            /// </summary>
+            AllowedOnlyInWindow = 2
         }
         /// <summary>
         /// Identifies how much information will be reported to twitter
@@ -2104,7 +2179,9 @@ namespace BeltaZa.Framework.Universal.Enums
             /// <summary>
             /// Update twitter with no information (best option)
             /// </summary>
-            None = 2
+            None = 2,
+            // Name the rich client uses for the member above
+            Standard = Normal
 
         }
         /// <summary>
@@ -2148,7 +2225,60 @@ namespace BeltaZa.Framework.Universal.Enums
             /// <summary>
             /// Triggered when a message is received
             /// </summary>
-            MessageReceived = 9
+            MessageReceived = 9,
+            /// <summary>
+            /// No trigger yet, or the reminder engine was reset
+            /// </summary>
+            none = 0,
+            /// <summary>
+            /// Reminder ahead of a periodic break
+            /// </summary>
+            Session_Prepeat = 10,
+            /// <summary>
+            /// Session reminder escalated to its highest urgency
+            /// </summary>
+            Session_Escalation = 11,
+            /// <summary>
+            /// Triggered mouse scroll activity result
+            /// </summary>
+            MouseScrollCount = 12,
+            /// <summary>
+            /// Welcome message (unread live updates) shown
+            /// </summary>
+            WelcomeMessage = 13,
+            /// <summary>
+            /// Welcome complete content shown
+            /// </summary>
+            WelcomeMessageComplete = 14,
+            // Names the rich client's reminder engine uses for the members above
+            None = none,
+            Keys = KeyLimitReached,
+            KeyCount = KeyLimitReached,
+            KeyboardActivity = KeyLimitReached,
+            KeyboardTriggered = KeyLimitReached,
+            ActiveKeyboard = KeyLimitReached,
+            Mouse = MouseLimitReached,
+            MouseCount = MouseLimitReached,
+            MouseActivity = MouseLimitReached,
+            EventTriggered = MouseLimitReached,
+            ActiveMouse = MouseLimitReached,
+            KeyOrMouse = MouseOrKeyLimitReached,
+            ActiveKeyboardOrMouse = MouseOrKeyLimitReached,
+            KeyAndMouse = MouseAndKeyLimitReached,
+            ActiveKeyboardAndMouse = MouseAndKeyLimitReached,
+            Session_Continuous = TimeWithoutBreak,
+            ContinuousActivityLength = TimeWithoutBreak,
+            Workingatacomputerforxtimewithoutbreak = TimeWithoutBreak,
+            ContinuousActivity = TimeWithoutBreak,
+            Session_TimeOfDay = Scheduled,
+            TimesSchedule = Scheduled,
+            AtAScheduledTime = Scheduled,
+            ScheduledTimes = Scheduled,
+            Session_Periodic = Periodic,
+            TimesSchedulePeriodicInterval = Periodic,
+            AtAPeriodicInterval = Periodic,
+            PeriodicInterval = Periodic,
+            Message = MessageReceived
         }
         /// <summary>
         /// Identifies whether a breakdown will be done per individual action or in a grouped manner
