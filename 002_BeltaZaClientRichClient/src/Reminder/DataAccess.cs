@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BeltaZa.Client.RichClient.RichClientRef;
 using System.Web.Services;
-using BeltaZa.Client.RichClient.ProfileRef;
 using BeltaZa.Framework.Universal.Enums;
 namespace BeltaZa.Client.RichClient.Reminder
 {

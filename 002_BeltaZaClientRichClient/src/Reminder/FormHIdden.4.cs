@@ -458,11 +458,11 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 if (image == null)
                 {
-                    slideBullet.SlideUpAnimateUpStart(title, this.FunctionHTMLStripTags(contents), null, identifier);
+                    slideBullet.SlideUpAnimateUpStart(title, FunctionHTMLStripTags(contents), null, identifier);
                 }
                 else
                 {
-                    slideBullet.SlideUpAnimateUpStart(title, this.FunctionHTMLStripTags(contents), Image.FromStream(image), identifier);
+                    slideBullet.SlideUpAnimateUpStart(title, FunctionHTMLStripTags(contents), Image.FromStream(image), identifier);
                     image.Close();
                 }
                 // The count goes up only when the slide-up started without throwing.
@@ -1017,7 +1017,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 if (lastMessages.Length == 1)
                 {
-                    text = this.FunctionHTMLStripTags(lastMessages[0].BodyConcise);
+                    text = FunctionHTMLStripTags(lastMessages[0].BodyConcise);
                     terText = lastMessages[0].Title;
                     title = string.Format(Properties.Resources.FormSlideUp_MessageReceivedTitle, lastMessages[0].DateCreated.ToString("hh:mm tt, dd-MMM-yy"));
                     imgImage = Resources.Doc_Reminder_Message;
@@ -1042,7 +1042,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                             FirstMessage = message;
                         }
                     }
-                    text = this.FunctionHTMLStripTags(FirstMessage.BodyConcise);
+                    text = FunctionHTMLStripTags(FirstMessage.BodyConcise);
                     terText = FirstMessage.Title;
                     title = string.Format(Properties.Resources.FormSlideUp_MessagesReceivedTitle, lastMessages.Length.ToString(), FirstMessage.DateCreated.ToString("hh:mm tt, dd-MMM-yy"));
                 }

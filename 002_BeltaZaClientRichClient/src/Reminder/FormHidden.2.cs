@@ -6,6 +6,7 @@ using System.Web.Services.Protocols;
 using System.Runtime;
 using BeltaZa.Framework.Universal.Enums;
 using System.Windows.Forms;
+using BeltaZaAudio;
 
 
 namespace BeltaZa.Client.RichClient.Reminder
@@ -591,7 +592,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                                 else
                                 {
                                     // Timer was disabled - presumably a scheduled session affecting it at the moment - update the label with nowhere!
-                                    this.systemTrayMenuPeriodicLabel.Text = string.Format(RichClient.Properties.Resources.FormHidden_SessionPeriodic, this.FunctionConvertDateToText(DateTime.Now.AddMinutes(this.sessionPeriodicInterval / 60000)));
+                                    this.systemTrayMenuPeriodicLabel.Text = string.Format(RichClient.Properties.Resources.FormHidden_SessionPeriodic, FunctionConvertDateToText(DateTime.Now.AddMinutes(this.sessionPeriodicInterval / 60000)));
                                 }
                                  
                                 break;

@@ -1,5 +1,4 @@
 using BeltaZa.Client.RichClient.RichClientRef;
-using BeltaZa.Client.RichClient.reminder.dsTriggerTableAdapters;
 using System;
 using System.Data;
 using System.Data.SqlTypes;
@@ -86,7 +85,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                     // errors, mouse events, activity periods, start, end. Field 4 counts periods,
                     // not minutes: if continuousActivityLength were 5, a value of 3 would become
                     // 15 minutes after SqlDateTime.MinValue.
-                    newCU.ComputerUsage = SqlDateTime.MinValue.Value.AddMinutes(Convert.ToInt32(ss[4]) * Reminder.FormHidden.continuousActivityLength);
+                    newCU.ComputerUsage = SqlDateTime.MinValue.Value.AddMinutes(Convert.ToInt32(ss[4]) * this.continuousActivityLength);
                     newCU.StartDate = DateTime.Parse(ss[5]);
                     newCU.EndDate = DateTime.Parse(ss[6]);
 

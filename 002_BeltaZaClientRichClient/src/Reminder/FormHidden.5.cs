@@ -18,25 +18,25 @@ namespace BeltaZa.Client.RichClient.Reminder
             int keyCount = 0;
             int mouseCount = 0;
 
-            if (FormHidden.emulating)
+            if (this.emulating)
             {
-                keyCount = (int)FormHidden.currentKeyThreshold;
-                mouseCount = (int)FormHidden.currentMouseThreshold;
+                keyCount = (int)this.currentKeyThreshold;
+                mouseCount = (int)this.currentMouseThreshold;
             }
             else if (triggerAction == "session")
             {
-                keyCount = (int)FormHidden.keyCount;
-                mouseCount = (int)FormHidden.mouseCount;
+                keyCount = (int)this.keyCount;
+                mouseCount = (int)this.mouseCount;
             }
             else if (triggerAction == "reminder")
             {
-                keyCount = (int)FormHidden.keyCountReminder;
-                mouseCount = (int)FormHidden.mouseCountReminder;
+                keyCount = (int)this.keyCountReminder;
+                mouseCount = (int)this.mouseCountReminder;
             }
             else if (triggerAction == "micropause")
             {
-                keyCount = (int)FormHidden.keyCountMicro;
-                mouseCount = (int)FormHidden.mouseCountMicro;
+                keyCount = (int)this.keyCountMicro;
+                mouseCount = (int)this.mouseCountMicro;
             }
 
             if (triggerAction == "session")
@@ -52,7 +52,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                             (FunctionRound(mouseCount, -3)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.KeyOrMouse: //Key or Mouse
-                        if (FormHidden.MouseOrKeyKeyMode)
+                        if (this.MouseOrKeyKeyMode)
                         {
                             returnValue = string.Format(Properties.Resources.FormSlideUp_Keys_Due,
                                 (FunctionRound(keyCount, -2)).ToString("n0"));
@@ -69,18 +69,18 @@ namespace BeltaZa.Client.RichClient.Reminder
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous: //Continuous
                         returnValue = string.Format(Properties.Resources.FormSlideUp_SessionContinuous_Due,
-                            FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MonitoringTimeWithoutBreak, 0)));
+                            FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MonitoringTimeWithoutBreak, 0)));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_TimeOfDay: //TimeOfDay
-                        returnValue = string.Format(Properties.Resources.FormSlideUp_Session_Due, this.FunctionConvertDateToText(FormHidden.lastSessionDue));
+                        returnValue = string.Format(Properties.Resources.FormSlideUp_Session_Due, FunctionConvertDateToText(this.lastSessionDue));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Periodic: //Periodic
                         returnValue = string.Format(Properties.Resources.FormSlideUp_SessionPeriodic_Due,
-                            FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0)));
+                            FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0)));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Prepeat: //PrePeriodic
                         returnValue = string.Format(Properties.Resources.FormSlideUp_SessionPeriodic_Due,
-                            FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0)));
+                            FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0)));
                         break;
                     default:
                         break;
@@ -99,7 +99,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                             (FunctionRound(mouseCount, -3)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.KeyOrMouse: //Key or Mouse
-                        if (FormHidden.MouseOrKeyKeyMode)
+                        if (this.MouseOrKeyKeyMode)
                         {
                             returnValue = string.Format(Properties.Resources.FormSlideUp_Keys_Due,
                                 (FunctionRound(keyCount, -2)).ToString("n0"));
@@ -116,19 +116,19 @@ namespace BeltaZa.Client.RichClient.Reminder
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous: //Continuous
                         returnValue = string.Format(Properties.Resources.FormSlideUp_MicroPauseContinuous_Due,
-                            FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MonitoringTimeWithoutBreakMicro, 0)));
+                            FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MonitoringTimeWithoutBreakMicro, 0)));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_TimeOfDay: //TimeOfDay
                         returnValue = string.Format(Properties.Resources.FormSlideUp_MicroPause_Due,
-                                                    FunctionConvertDateToText(FormHidden.lastMicroDue));
+                                                    FunctionConvertDateToText(this.lastMicroDue));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Periodic: //Periodic
                         returnValue = string.Format(Properties.Resources.FormSlideUp_MicroPausePeriodic_Due,
-                            FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MicroControl__Interval, 0)));
+                            FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MicroControl__Interval, 0)));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Prepeat: //PrePeriodic
                         returnValue = string.Format(Properties.Resources.FormSlideUp_MicroPausePeriodic_Due,
-                            FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MicroControl__Interval, 0)));
+                            FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MicroControl__Interval, 0)));
                         break;
                     default:
                         break;
@@ -140,41 +140,41 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Keys: //Keys
                         ulong currentKeyRound;
-                        currentKeyRound = FormHidden.keyCountReminder;
+                        currentKeyRound = this.keyCountReminder;
                         returnValue = string.Format(Properties.Resources.FormSlideUp_Keys_Overdue,
                             (FunctionRound(currentKeyRound, -2)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Mouse: //Mouse
                         ulong currentMouseRound;
-                        currentMouseRound = FormHidden.mouseCountReminder;
+                        currentMouseRound = this.mouseCountReminder;
                         returnValue = string.Format(Properties.Resources.FormSlideUp_Mouse_Overdue,
                                                     (FunctionRound(currentMouseRound, -3)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.KeyOrMouse: //Key or Mouse
                         ulong currentKeyMouseRound;
                         currentKeyMouseRound = 0;
-                        if (FormHidden.MouseOrKeyKeyMode)
+                        if (this.MouseOrKeyKeyMode)
                         {
-                            currentKeyMouseRound = FormHidden.keyCountReminder;
+                            currentKeyMouseRound = this.keyCountReminder;
                             returnValue = string.Format(Properties.Resources.FormSlideUp_Keys_Overdue,
                                                         (FunctionRound(currentKeyMouseRound, -2)).ToString("n0"));
                         }
                         else
                         {
-                            currentKeyMouseRound = FormHidden.mouseCountReminder;
+                            currentKeyMouseRound = this.mouseCountReminder;
                             returnValue = string.Format(Properties.Resources.FormSlideUp_Mouse_Overdue,
                                                         (FunctionRound(currentKeyMouseRound, -3)).ToString("n0"));
                         }
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.KeyAndMouse: //Key and Mouse
-                        keyCount = (int)FormHidden.keyCountReminder;
-                        mouseCount = (int)FormHidden.mouseCountReminder;
+                        keyCount = (int)this.keyCountReminder;
+                        mouseCount = (int)this.mouseCountReminder;
                         returnValue = string.Format(Properties.Resources.FormSlideUp_KeyMouse_Overdue,
                                                     (FunctionRound(keyCount, -2)).ToString("n0"), (FunctionRound(mouseCount, -3)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous: //Continuous
                         TimeSpan continuousTimeInterval;
-                        if (FormHidden.emulating)
+                        if (this.emulating)
                         {
                             continuousTimeInterval = new TimeSpan(1, 0, 0);
                             returnValue = string.Format(Properties.Resources.FormSlideUp_SessionContinuous_Overdue,
@@ -182,25 +182,25 @@ namespace BeltaZa.Client.RichClient.Reminder
                         }
                         else
                         {
-                            continuousTimeInterval = DateTime.Now.Subtract(FormHidden.timeWithoutBreakDate);
+                            continuousTimeInterval = DateTime.Now.Subtract(this.timeWithoutBreakDate);
                             returnValue = string.Format(Properties.Resources.FormSlideUp_SessionContinuous_Overdue,
                                                         FunctionConvertTimespanToText(continuousTimeInterval));
                         }
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_TimeOfDay: //TimeOfDay
-                        returnValue = string.Format(Properties.Resources.FormSlideUp_Session_Overdue, FunctionConvertDateToText(FormHidden.lastSessionDue), 
-                                                    FunctionConvertTimespanToText(FormHidden.lastSessionDue));
+                        returnValue = string.Format(Properties.Resources.FormSlideUp_Session_Overdue, FunctionConvertDateToText(this.lastSessionDue), 
+                                                    FunctionConvertTimespanToText(this.lastSessionDue));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Periodic: //Periodic
-                        if (FormHidden.emulating)
+                        if (this.emulating)
                         {
                             returnValue = string.Format(Properties.Resources.FormSlideUp_SessionPeriodic_Overdue,
-                                                        FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(DateTime.Now.AddMinutes(-30)))));
+                                                        FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(DateTime.Now.AddMinutes(-30)))));
                         }
                         else
                         {
                             returnValue = string.Format(Properties.Resources.FormSlideUp_SessionPeriodic_Overdue,
-                                FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(FormHidden.lastSessionReminder))));
+                                FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(this.lastSessionReminder))));
                         }
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Prepeat: //PrePeriodic
@@ -223,7 +223,7 @@ namespace BeltaZa.Client.RichClient.Reminder
         {
             string returnValue = coreMessage;
 
-            RichClientRef.LiveUpdateWrapper[] messages = FormHidden.DataAccess.RetrieveLiveUpdates();
+            RichClientRef.LiveUpdateWrapper[] messages = DataAccess.RetrieveLiveUpdates();
 
             if (returnValue.Contains("<<UnreadMessages>>"))
             {
@@ -249,62 +249,62 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<GivenName>>"))
             {
-                returnValue = returnValue.Replace("<<GivenName>>", FormHidden.DataAccess.GivenName);
+                returnValue = returnValue.Replace("<<GivenName>>", DataAccess.GivenName);
             }
             if (returnValue.Contains("<<FirstName>>"))
             {
-                returnValue = returnValue.Replace("<<FirstName>>", FormHidden.DataAccess.GivenName);
+                returnValue = returnValue.Replace("<<FirstName>>", DataAccess.GivenName);
             }
             if (returnValue.Contains("<<FamilyName>>"))
             {
-                returnValue = returnValue.Replace("<<FamilyName>>", FormHidden.DataAccess.FamilyName);
+                returnValue = returnValue.Replace("<<FamilyName>>", DataAccess.FamilyName);
             }
             if (returnValue.Contains("<<Surname>>"))
             {
-                returnValue = returnValue.Replace("<<Surname>>", FormHidden.DataAccess.FamilyName);
+                returnValue = returnValue.Replace("<<Surname>>", DataAccess.FamilyName);
             }
             if (returnValue.Contains("<<UrgencyLevel>>"))
             {
-                returnValue = returnValue.Replace("<<UrgencyLevel>>", FormHidden.reminderCount.ToString());
+                returnValue = returnValue.Replace("<<UrgencyLevel>>", this.reminderCount.ToString());
             }
             if (returnValue.Contains("<<UrgencyLevelNth>>"))
             {
-                returnValue = returnValue.Replace("<<UrgencyLevelNth>>", FunctionRetrievePositionalNumeric(FormHidden.reminderCount));
+                returnValue = returnValue.Replace("<<UrgencyLevelNth>>", FunctionRetrievePositionalNumeric(this.reminderCount));
             }
             if (returnValue.Contains("<<OverdueTime>>"))
             {
-                returnValue = returnValue.Replace("<<OverdueTime>>", FunctionConvertTimespanToText(FormHidden.lastSessionDue));
+                returnValue = returnValue.Replace("<<OverdueTime>>", FunctionConvertTimespanToText(this.lastSessionDue));
             }
 
             ulong keyCount = 0;
             ulong mouseCount = 0;
 
-            if(FormHidden.emulating)
+            if(this.emulating)
             {
-                keyCount = FormHidden.currentKeyThreshold;
-                mouseCount = FormHidden.currentMouseThreshold;
+                keyCount = this.currentKeyThreshold;
+                mouseCount = this.currentMouseThreshold;
             }
             else if (actionName == "session")
             {
-                keyCount = FormHidden.keyCount;
-                mouseCount = FormHidden.mouseCount;
+                keyCount = this.keyCount;
+                mouseCount = this.mouseCount;
             }
             else if (actionName == "reminder")
             {
-                keyCount = FormHidden.keyCountReminder;
-                mouseCount = FormHidden.mouseCountReminder;
+                keyCount = this.keyCountReminder;
+                mouseCount = this.mouseCountReminder;
             }
             else if (actionName == "micropause")
             {
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous)
                 {
-                    keyCount = FormHidden.keyCountMicroBreak;
-                    mouseCount = FormHidden.mouseCountMicroBreak;
+                    keyCount = this.keyCountMicroBreak;
+                    mouseCount = this.mouseCountMicroBreak;
                 }
                 else
                 {
-                    keyCount = FormHidden.keyCountMicro;
-                    mouseCount = FormHidden.mouseCountMicro;
+                    keyCount = this.keyCountMicro;
+                    mouseCount = this.mouseCountMicro;
                 }
             }
 
@@ -328,17 +328,17 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 if (actionName == "session" || actionName == "reminder")
                 {
-                    returnValue = returnValue.Replace("<<TimeOfDayDue>>", FunctionConvertDateToText(FormHidden.lastSessionDue));
+                    returnValue = returnValue.Replace("<<TimeOfDayDue>>", FunctionConvertDateToText(this.lastSessionDue));
                 }
                 else
                 {
-                    returnValue = returnValue.Replace("<<TimeOfDayDue>>", FunctionConvertDateToText(FormHidden.lastMicroDue));
+                    returnValue = returnValue.Replace("<<TimeOfDayDue>>", FunctionConvertDateToText(this.lastMicroDue));
                 }
             }
 
             if (returnValue.Contains("<<Genderboygirl>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<Genderboygirl>>", "boy");
                 }
@@ -349,7 +349,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<GenderDudeMissy>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<GenderDudeMissy>>", "Dude");
                 }
@@ -360,7 +360,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<GenderBoyGirl>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<GenderBoyGirl>>", "Boy");
                 }
@@ -371,7 +371,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<Genderguygirl>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<Genderguygirl>>", "guy");
                 }
@@ -382,7 +382,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<GenderGuyGirl>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<GenderGuyGirl>>", "Guy");
                 }
@@ -393,7 +393,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<Gendermanwoman>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<Gendermanwoman>>", "man");
                 }
@@ -404,7 +404,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             if (returnValue.Contains("<<GenderManWoman>>"))
             {
-                if (FormHidden.DataAccess.Gender.ToLower() == "male")
+                if (DataAccess.Gender.ToLower() == "male")
                 {
                     returnValue = returnValue.Replace("<<GenderManWoman>>", "Man");
                 }
@@ -418,18 +418,18 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous && actionName == "session")
                 {
-                    returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MonitoringTimeWithoutBreak, 0)));
+                    returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MonitoringTimeWithoutBreak, 0)));
                 }
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Periodic)
                 {
                     if (actionName == "session" || actionName == "reminder")
                     {
-                        returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0)));
+                        returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0)));
                     }
                 }
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Periodic && actionName == "micropause")
                 {
-                    returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MicroControl__Interval, 0)));
+                    returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MicroControl__Interval, 0)));
                 }
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Keys ||
                     action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Mouse ||
@@ -438,19 +438,19 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     if (actionName == "micropause")
                     {
-                        if (FormHidden.lastSessionLaunched > FormHidden.lastMicroLaunched)
+                        if (this.lastSessionLaunched > this.lastMicroLaunched)
                         {
-                            returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(DateTime.Now.Subtract(FormHidden.lastSessionLaunched)));
+                            returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(DateTime.Now.Subtract(this.lastSessionLaunched)));
                         }
                         else
                         {
-                            returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(DateTime.Now.Subtract(FormHidden.lastMicroLaunched)));
+                            returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(DateTime.Now.Subtract(this.lastMicroLaunched)));
                         }
                     }
                 }
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous && actionName == "micropause")
                 {
-                    returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.MonitoringTimeWithoutBreakMicro, 0)));
+                    returnValue = returnValue.Replace("<<Period>>", FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.MonitoringTimeWithoutBreakMicro, 0)));
                 }
             }
 
@@ -458,14 +458,14 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 if (action == BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Session_Continuous)
                 {
-                    if (FormHidden.emulating)
+                    if (this.emulating)
                     {
                         TimeSpan continuousTimeInterval = new TimeSpan(1, 0, 0);
                         returnValue = returnValue.Replace("<<PeriodPlusOverdueTime>>", FunctionConvertTimespanToText(continuousTimeInterval));
                     }
                     else
                     {
-                        TimeSpan continuousTimeInterval = DateTime.Now.Subtract(FormHidden.timeWithoutBreakDate);
+                        TimeSpan continuousTimeInterval = DateTime.Now.Subtract(this.timeWithoutBreakDate);
                         returnValue = returnValue.Replace("<<PeriodPlusOverdueTime>>", FunctionConvertTimespanToText(continuousTimeInterval));
                     }
                 }
@@ -473,15 +473,15 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     if (actionName == "session" || actionName == "reminder")
                     {
-                        if (FormHidden.emulating)
+                        if (this.emulating)
                         {
                             returnValue = returnValue.Replace("<<PeriodPlusOverdueTime>>",
-                                FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(DateTime.Now.AddMinutes(-30)))));
+                                FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(DateTime.Now.AddMinutes(-30)))));
                         }
                         else
                         {
                             returnValue = returnValue.Replace("<<PeriodPlusOverdueTime>>",
-                                FunctionConvertTimespanToText(new TimeSpan(0, FormHidden.DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(FormHidden.lastSessionReminder))));
+                                FunctionConvertTimespanToText(new TimeSpan(0, DataAccess.SessionControl__Interval, 0).Add(DateTime.Now.Subtract(this.lastSessionReminder))));
                         }
                     }
                 }
@@ -497,7 +497,7 @@ namespace BeltaZa.Client.RichClient.Reminder
         private int RetrieveReminderIdentifier(string actionName, BeltaZa.Framework.Universal.Enums.Enums.ReminderAction reminderAction)
         {
             RichClientRef.ReminderWrapper[] reminders =
-                FormHidden.DataAccess.RetrieveReminders(reminderAction, FormHidden.DataAccess.ActivityNotification_ReminderClass);
+                DataAccess.RetrieveReminders(reminderAction, DataAccess.ActivityNotification_ReminderClass);
 
             if (reminders.Length == 0)
             {
@@ -668,46 +668,46 @@ namespace BeltaZa.Client.RichClient.Reminder
         /// <summary>Resets the last reminders displayed to blank values</summary>
         public void ResetLastReminder()
         {
-            FormHidden.reminderLastTitle = string.Empty;
-            FormHidden.reminderLastBody = string.Empty;
-            FormHidden.reminderLastImage = string.Empty;
-            FormHidden.reminderLastAnimation = string.Empty;
+            this.reminderLastTitle = string.Empty;
+            this.reminderLastBody = string.Empty;
+            this.reminderLastImage = string.Empty;
+            this.reminderLastAnimation = string.Empty;
         }
 
         /// <summary>Tries to avoid the possibility of a session colliding with a micro pause session</summary>
         private void ProfileCollisionAvoidance()
         {
-            if (FormHidden.sessionPeriodicIntervalTimer != null
-                        && FormHidden.sessionScheduledTimesTimer != null
-                        && FormHidden.sessionPeriodicIntervalTimer.Enabled
-                        && FormHidden.sessionScheduledTimesTimer.Enabled)
+            if (this.sessionPeriodicIntervalTimer != null
+                        && this.sessionScheduledTimesTimer != null
+                        && this.sessionPeriodicIntervalTimer.Enabled
+                        && this.sessionScheduledTimesTimer.Enabled)
             {
-                if (FormHidden.sessionNextSchedulePeriodic > sessionNextScheduleSchedule && FormHidden.sessionNextSchedulePeriodic < sessionNextScheduleSchedule.AddMinutes(15))
+                if (this.sessionNextSchedulePeriodic > sessionNextScheduleSchedule && this.sessionNextSchedulePeriodic < sessionNextScheduleSchedule.AddMinutes(15))
                 {
                     systemTrayMenuPeriodicLabel.Text = string.Format(Properties.Resources.FormHidden_SessionPeriodic, FunctionConvertDateToText(DateTime.Now.AddMinutes(this.sessionPeriodicInterval / 60000 * 2)));
                 }
 
-                if (FormHidden.sessionNextScheduleSchedule > sessionNextSchedulePeriodic && FormHidden.sessionNextScheduleSchedule < sessionNextSchedulePeriodic.AddMinutes(15))
+                if (this.sessionNextScheduleSchedule > sessionNextSchedulePeriodic && this.sessionNextScheduleSchedule < sessionNextSchedulePeriodic.AddMinutes(15))
                 {
-                    systemTrayMenuScheduledLabel.Text = string.Format(Properties.Resources.FormHidden_SessionScheduled, RetrieveNextScheduledTime(this.sessionScheduledTimes, FormHidden.sessionNextScheduleSchedule));
+                    systemTrayMenuScheduledLabel.Text = string.Format(Properties.Resources.FormHidden_SessionScheduled, RetrieveNextScheduledTime(this.sessionScheduledTimes, this.sessionNextScheduleSchedule));
                 }
             }
 
-            if (FormHidden.microPausePeriodicIntervalTimer != null
-                        && FormHidden.microPauseScheduledTimesTimer != null
-                        && FormHidden.microPausePeriodicIntervalTimer.Enabled
-                        && FormHidden.microPauseScheduledTimesTimer.Enabled)
+            if (this.microPausePeriodicIntervalTimer != null
+                        && this.microPauseScheduledTimesTimer != null
+                        && this.microPausePeriodicIntervalTimer.Enabled
+                        && this.microPauseScheduledTimesTimer.Enabled)
             {
-                if (FormHidden.microNextSchedulePeriodic > microNextScheduleSchedule
-                    && FormHidden.microNextSchedulePeriodic < microNextScheduleSchedule.AddMinutes(5))
+                if (this.microNextSchedulePeriodic > microNextScheduleSchedule
+                    && this.microNextSchedulePeriodic < microNextScheduleSchedule.AddMinutes(5))
                 {
                     systemTrayMenuPeriodicLabelMicro.Text = string.Format(Properties.Resources.FormHidden_MicroPeriodic, FunctionConvertDateToText(DateTime.Now.AddMinutes(this.microPausePeriodicInterval / 60000 * 2)));
                 }
 
-                if (FormHidden.microNextScheduleSchedule > microNextSchedulePeriodic
-                    && FormHidden.microNextScheduleSchedule < microNextSchedulePeriodic.AddMinutes(5))
+                if (this.microNextScheduleSchedule > microNextSchedulePeriodic
+                    && this.microNextScheduleSchedule < microNextSchedulePeriodic.AddMinutes(5))
                 {
-                    systemTrayMenuScheduledLabelMicro.Text = string.Format(Properties.Resources.FormHidden_MicroScheduled, RetrieveNextScheduledTime(this.microPauseScheduledTimes, FormHidden.microNextScheduleSchedule));
+                    systemTrayMenuScheduledLabelMicro.Text = string.Format(Properties.Resources.FormHidden_MicroScheduled, RetrieveNextScheduledTime(this.microPauseScheduledTimes, this.microNextScheduleSchedule));
                 }
             }
         }
@@ -757,16 +757,16 @@ namespace BeltaZa.Client.RichClient.Reminder
 
             if (session)
             {
-                items = FormHidden.DataAccess.Schedule;
+                items = DataAccess.Schedule;
             }
             else
             {
-                items = FormHidden.DataAccess.ScheduleMiniBreak;
+                items = DataAccess.ScheduleMiniBreak;
             }
 
             foreach (RichClientRef.ScheduleWrapper times in items)
             {
-                if (times.Day - 1 == day)
+                if ((int)times.Day + 1 == day)
                 {
                     DateTime triggerTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
                         times.Time.Hour, times.Time.Minute, 0);
@@ -790,7 +790,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             if (session)
             {
                 Trace("BuildScheduledTimes - Session");
-                foreach (RichClientRef.ScheduleWrapper time in FormHidden.DataAccess.Schedule)
+                foreach (RichClientRef.ScheduleWrapper time in DataAccess.Schedule)
                 {
                     TimeSpan time2 = new TimeSpan(time.Time.Hour, time.Time.Minute, 0);
                     returnValue.Add(time.Day + "|" + time2.Hours + "|" + time2.Minutes);
@@ -800,7 +800,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             else
             {
                 Trace("BuildScheduledTimes - Micro");
-                foreach (RichClientRef.ScheduleWrapper time in FormHidden.DataAccess.ScheduleMiniBreak)
+                foreach (RichClientRef.ScheduleWrapper time in DataAccess.ScheduleMiniBreak)
                 {
                     TimeSpan time2 = new TimeSpan(time.Time.Hour, time.Time.Minute, 0);
                     returnValue.Add(time.Day + "|" + time2.Hours + "|" + time2.Minutes);

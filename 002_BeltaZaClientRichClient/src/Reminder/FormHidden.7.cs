@@ -1,9 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using BeltaZa.Client.RichClient.MaintenanceRef;
-using BeltaZa.Client.RichClient.GetMessagesRef;
-using BeltaZa.Client.RichClient.AddMetricRef;
 
 namespace BeltaZa.Client.RichClient.Reminder
 {    
@@ -182,9 +179,6 @@ namespace BeltaZa.Client.RichClient.Reminder
         #endregion
 
         #region Continuous Activity
-        ulong lastMouseValueForContinuousActivity = 0;
-        ulong lastKeyValueForContinuousActivity = 0;
-
         private void StartContinuousActivityTimer()
         {
             if (continuousActivityTimer == null)
@@ -217,9 +211,6 @@ namespace BeltaZa.Client.RichClient.Reminder
         #endregion
 
         #region Time without break timer
-        ulong lastMouseValueForBreak;
-        ulong lastKeyValueForBreak;
-
         private void StartTimeWithoutBreakTimer()
         {
             if (timeWithoutBreak == null)
@@ -427,9 +418,6 @@ namespace BeltaZa.Client.RichClient.Reminder
         #endregion
 
         #region Reset mouse and keyboard timer
-
-        ulong lastMouseValueForReset;
-        ulong lastKeyValueForReset;
 
         private void StartKeyboardMouseResetTimer()
         {

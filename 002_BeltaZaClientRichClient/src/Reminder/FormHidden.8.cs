@@ -9,10 +9,7 @@ using System.Text.RegularExpressions;
 using System.Web;
 
 using BeltaZa.Client.RichClient;
-using BeltaZa.Client.RichClient.Security;
 using BeltaZa.Client.RichClient.Reminder;
-using BeltaZa.Client.RichClient.Server;
-using BeltaZa.Client.RichClient.Scripting;
 
 using BeltaZaAudio;
 

@@ -6,10 +6,6 @@ using System.Windows.Forms;
 using System.ServiceModel;
 using System.Resources;
 using System.Web.Services.Protocols;
-using BeltaZa.Core.Communication;
-using BeltaZa.Core.Types;
-using BeltaZa.Core.Exceptions;
-using BeltaZa.Core.Audit;
 using BeltaZa.SystemHooks;
 
 namespace BeltaZa.Client.RichClient.Reminder

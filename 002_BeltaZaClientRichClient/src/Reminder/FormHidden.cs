@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 
-using BeltaZa.Client.Communication;
-using BeltaZa.Client.Framework;
-using BeltaZa.Client.RichClient.Options;
-using BeltaZa.Client.RichClient.Support;
-using BeltaZa.Client.RichClient.Report;
-using BeltaZa.Client.RichClient.Communication;
+using BeltaZa.SystemHooks;
 
 namespace BeltaZa.Client.RichClient.Reminder
 {
