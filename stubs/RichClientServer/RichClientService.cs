@@ -5,9 +5,9 @@
 // The client sends the username and the passwords encrypted with the shared key; e-mail, names
 // and surname plainly. CreatePatient and CreatePatientActiveDirectory answer the new account's id,
 // or one of: 0 unknown error (NewUser_UnknownError), -1 account exists (NewUser_UsernameExists),
-// -2 e-mail not of the division's domain (NewUser_EmailDomainInvalid[ActiveDirectory]), -3 no
-// such division (NewUser_DomainInvalid[ActiveDirectory]), -4/-5/-6 password fails the division's
-// Basic/Medium/High rules (NewUser_BasicPasswordFail/StrongPasswordFail/ObrovoPasswordFail).
+// -2/-3/-4 password fails the division's Basic/Medium/High rules (NewUser_BasicPasswordFail/
+// StrongPasswordFail/ObrovoPasswordFail), -5 no such division (NewUser_DomainInvalid[ActiveDirectory]),
+// -6 e-mail not of the division's domain (NewUser_EmailDomainInvalid[ActiveDirectory]).
 
 using System;
 using System.Collections.Generic;
@@ -55,15 +55,14 @@ namespace BeltaZa.Stubs.RichClientServer
             if (store.MinimumClientVersion != null && (!Version.TryParse(version, out var given) || given < Version.Parse(store.MinimumClientVersion)))
                 return Enums.LoginResult.InvalidVersion;
 
-            // A directory login names the account by the directory user and SSID it was created with;
-            // the directory has checked the user.
+            // A directory login names the account by the directory user and SSID it was created with.
             var name = Decrypt(username);
             var account = isActiveDirectory
                 ? store.Accounts.FirstOrDefault(a => a.UserSSID != null && a.UserSSID == name)
                 : FindByUsername(name);
             if (account == null)
                 return Enums.LoginResult.InvalidUser;
-            if (!isActiveDirectory && account.Password != Decrypt(password))
+            if (account.Password != Decrypt(password))
                 return Enums.LoginResult.InvalidPassword;
             if (account.SubscriptionStatus == nameof(Enums.SubscriptionStatus.Disabled))
                 return Enums.LoginResult.SubscriptionDisabled;
@@ -184,9 +183,9 @@ namespace BeltaZa.Stubs.RichClientServer
 
             var division = store.FindDivision(parent);
             if (division == null)
-                return -3;
+                return -5;
             if (!string.Equals(store.Inherited(division, d => d.EmailDomain), EmailDomain(email), StringComparison.OrdinalIgnoreCase))
-                return -2;
+                return -6;
             if (FindByUsername(email.Trim()) != null || store.Accounts.Any(a => string.Equals(a.Email, email.Trim(), StringComparison.OrdinalIgnoreCase))
                 || (userSSID != null && store.Accounts.Any(a => a.UserSSID == userSSID)))
                 return -1;
@@ -198,15 +197,15 @@ namespace BeltaZa.Stubs.RichClientServer
             {
                 case "High":
                     if (!PasswordMeets(plain, 8, true))
-                        return -6;
+                        return -4;
                     break;
                 case "Medium":
                     if (!PasswordMeets(plain, 6, true))
-                        return -5;
+                        return -3;
                     break;
                 default:
                     if (!PasswordMeets(plain, 2, false))
-                        return -4;
+                        return -2;
                     break;
             }
 
