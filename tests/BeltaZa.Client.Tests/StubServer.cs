@@ -29,9 +29,11 @@ namespace BeltaZa.Client.Tests
             {
                 if (!started)
                 {
-                    // A server already listening (started by hand) is used as it is.
-                    if (!Answers())
-                        Start();
+                    // The tests count on the data as accounts.json gives it, so a server left running
+                    // (by hand or by another test run) is not used.
+                    if (Answers())
+                        throw new InvalidOperationException("A server already answers on " + BaseUrl + ": stop it first.");
+                    Start();
                     started = true;
                 }
 
