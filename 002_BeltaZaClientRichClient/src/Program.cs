@@ -246,9 +246,10 @@ namespace BeltaZa.Client.RichClient
 				if (!string.IsNullOrEmpty(Settings.Default.ProxyUsername))
 				{
 					// Proxy credentials are placed in the globals before the login request, and
-					// only when a proxy username is saved.
+					// only when a proxy username is saved. The password stays encrypted: Proxy
+					// decrypts it where it is used.
 					GlobalVariables.ProxyUsername = Encryption.Encryption.Decrypt(Settings.Default.ProxyUsername, "ENCRYPTION_KEY_PLACEHOLDER");
-					GlobalVariables.ProxyPassword = Encryption.Encryption.Decrypt(Settings.Default.ProxyPassword, "ENCRYPTION_KEY_PLACEHOLDER");
+					GlobalVariables.ProxyPassword = Settings.Default.ProxyPassword;
 					GlobalVariables.ProxyDomain = Encryption.Encryption.Decrypt(Settings.Default.ProxyDomain, "ENCRYPTION_KEY_PLACEHOLDER");
 				}
 
