@@ -516,6 +516,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             this.Name = "FormHidden";
             this.Text = "FormHidden";
             this.Load += new System.EventHandler(this.FormHidden_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormHidden_FormClosed);
             this.Shown += new System.EventHandler(this.FormHidden_Shown);
             this.Resize += new System.EventHandler(this.FormHidden_Resize);
             this.systemTrayMenu.ResumeLayout(false);
