@@ -196,8 +196,6 @@ namespace BeltaZa.Client.RichClient
             closeButton.Tag = "Control";
             closeButton.UseVisualStyleBackColor = false;
             closeButton.Click += new System.EventHandler(skinButtonCancel_Click);
-            closeButton.MouseEnter += new System.EventHandler(closeButton_MouseEnter);
-            closeButton.MouseLeave += new System.EventHandler(closeButton_MouseLeave);
             // 
             // Administration
             // 
@@ -312,16 +310,6 @@ namespace BeltaZa.Client.RichClient
         private void Administration_MouseUp(object sender, MouseEventArgs e)
         {
             drag = false;
-        }
-
-        private void closeButton_MouseEnter(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = global::BeltaZa.Client.RichClient.Properties.Resources.Frame_Close_Selected;
-        }
-
-        private void closeButton_MouseLeave(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = global::BeltaZa.Client.RichClient.Properties.Resources.Frame_Close;
         }
 
         private void skinButtonCancel_Click(object sender, EventArgs e)

@@ -82,8 +82,6 @@ namespace BeltaZa.Client.RichClient
             btnPurchase.Text = "Purchase";
             btnPurchase.UseVisualStyleBackColor = false;
             btnPurchase.Click += new EventHandler(btnPurchase_Click);
-            btnPurchase.MouseEnter += new EventHandler(btnPurchase_MouseEnter);
-            btnPurchase.MouseLeave += new EventHandler(btnPurchase_MouseLeave);
             // 
             // btnClose
             // 
@@ -100,8 +98,6 @@ namespace BeltaZa.Client.RichClient
             btnClose.Text = "Close";
             btnClose.UseVisualStyleBackColor = false;
             btnClose.Click += new EventHandler(btnClose_Click);
-            btnClose.MouseEnter += new EventHandler(btnClose_MouseEnter);
-            btnClose.MouseLeave += new EventHandler(btnClose_MouseLeave);
             // 
             // closeButton
             // 
@@ -119,8 +115,6 @@ namespace BeltaZa.Client.RichClient
             closeButton.Tag = "Control";
             closeButton.UseVisualStyleBackColor = false;
             closeButton.Click += new EventHandler(btnClose_Click);
-            closeButton.MouseEnter += new EventHandler(closeButton_MouseEnter);
-            closeButton.MouseLeave += new EventHandler(closeButton_MouseLeave);
             // 
             // RetailExpired
             // 
@@ -192,36 +186,6 @@ namespace BeltaZa.Client.RichClient
         {
             DialogResult = DialogResult.Cancel;
             Close();
-        }
-
-        private void closeButton_MouseEnter(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = Resources.Frame_Close_Selected;
-        }
-
-        private void closeButton_MouseLeave(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = Resources.Frame_Close;
-        }
-
-        private void btnPurchase_MouseEnter(object sender, EventArgs e)
-        {
-            btnPurchase.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonOrangeOver;
-        }
-
-        private void btnPurchase_MouseLeave(object sender, EventArgs e)
-        {
-            btnPurchase.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonOrangeOut;
-        }
-
-        private void btnClose_MouseEnter(object sender, EventArgs e)
-        {
-            btnClose.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonGreyOver;
-        }
-
-        private void btnClose_MouseLeave(object sender, EventArgs e)
-        {
-            btnClose.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonGreyOut;
         }
 
         #region Skinning

@@ -515,8 +515,6 @@ namespace BeltaZa.Client.RichClient
             btnOK.Text = "OK";
             btnOK.UseVisualStyleBackColor = false;
             btnOK.Click += new EventHandler(btnOK_Click);
-            btnOK.MouseEnter += new EventHandler(btnOK_MouseEnter);
-            btnOK.MouseLeave += new EventHandler(btnOK_MouseLeave);
             // 
             // btnCancel
             // 
@@ -534,8 +532,6 @@ namespace BeltaZa.Client.RichClient
             btnCancel.Text = "Cancel";
             btnCancel.UseVisualStyleBackColor = false;
             btnCancel.Click += new EventHandler(btnCancel_Click);
-            btnCancel.MouseEnter += new EventHandler(btnCancel_MouseEnter);
-            btnCancel.MouseLeave += new EventHandler(btnCancel_MouseLeave);
             // 
             // closeButton
             // 
@@ -553,8 +549,6 @@ namespace BeltaZa.Client.RichClient
             closeButton.Tag = "Control";
             closeButton.UseVisualStyleBackColor = false;
             closeButton.Click += new EventHandler(closeButton_Click);
-            closeButton.MouseEnter += new EventHandler(closeButton_MouseEnter);
-            closeButton.MouseLeave += new EventHandler(closeButton_MouseLeave);
             // 
             // errorProvider
             // 
@@ -987,36 +981,6 @@ namespace BeltaZa.Client.RichClient
         {
             DialogResult = DialogResult.Cancel;
             Close();
-        }
-
-        private void closeButton_MouseEnter(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = Resources.Frame_Close_Selected;
-        }
-
-        private void closeButton_MouseLeave(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = Resources.Frame_Close;
-        }
-
-        private void btnOK_MouseEnter(object sender, EventArgs e)
-        {
-            btnOK.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonOrangeOver;
-        }
-
-        private void btnOK_MouseLeave(object sender, EventArgs e)
-        {
-            btnOK.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonOrangeOut;
-        }
-
-        private void btnCancel_MouseEnter(object sender, EventArgs e)
-        {
-            btnCancel.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonGreyOver;
-        }
-
-        private void btnCancel_MouseLeave(object sender, EventArgs e)
-        {
-            btnCancel.ForeColor = BeltaZa.Client.RichClient.Constants.SkinButtonGreyOut;
         }
 
         #region Skinning

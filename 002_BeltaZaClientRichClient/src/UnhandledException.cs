@@ -158,8 +158,6 @@ namespace BeltaZa.Client.RichClient
             closeButton.TabStop = false;
             closeButton.Tag = "Control";
             closeButton.UseVisualStyleBackColor = false;
-            closeButton.MouseEnter += new System.EventHandler(closeButton_MouseEnter);
-            closeButton.MouseLeave += new System.EventHandler(closeButton_MouseLeave);
             // 
             // UnhandledException
             // 
@@ -246,16 +244,6 @@ namespace BeltaZa.Client.RichClient
         private void UnhandledException_MouseUp(object sender, MouseEventArgs e)
         {
             drag = false;
-        }
-
-        private void closeButton_MouseEnter(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = global::BeltaZa.Client.RichClient.Properties.Resources.Frame_Close_Selected;
-        }
-
-        private void closeButton_MouseLeave(object sender, EventArgs e)
-        {
-            closeButton.BackgroundImage = global::BeltaZa.Client.RichClient.Properties.Resources.Frame_Close;
         }
 
         private void UnhandledException_KeyDown(object sender, KeyEventArgs e)
