@@ -666,13 +666,12 @@ namespace BeltaZa.Client.RichClient
                 case Enums.LoginResult.ParentGroupExpired:
                     return Resources.Login_ParentGroupExpired;
                 case Enums.LoginResult.ConnectionError:
+                    // Also WebserviceConnectionIssue, which Services.Login answers when the
+                    // server could not be reached.
                     return Resources.Login_ConnectionError;
                 case Enums.LoginResult.WebOnlyAccess:
                     return Resources.Login_WebAccessOnly;
             }
-            // Services.Login answers this when the server could not be reached.
-            if (loginResult == Enums.LoginResult.WebserviceConnectionIssue)
-                return Resources.Login_ConnectionError;
             return string.Empty;
         }
 
