@@ -14,7 +14,7 @@ namespace ConfigChangeLibrary
         {
             
             //This is the path to the program, which should replace the Settings below
-            var programPath = args[0].Split('=')[1].Replace("&nbsp;", " ");
+            var programPath = args[0].Split(new[] { '=' }, 2)[1].Replace("&nbsp;", " ");
             //this is the path to the file which is going to be changed
             var fileName = "\\BeltaZa.Client.RichClient.exe.config";
             var filePath = programPath + fileName;
@@ -30,7 +30,7 @@ namespace ConfigChangeLibrary
             // contain '=' or indexing [1] throws.
             for (int i = 1; i < args.Length; i++)
             {
-                string[] variableAndValue = args[i].Split('=');
+                string[] variableAndValue = args[i].Split(new[] { '=' }, 2);
                 string newValue = variableAndValue[1].Replace("&nbsp;", " ");
                 if (newValue!=null && newValue.StartsWith("http:/") && !newValue.StartsWith("http://")) {
                     newValue = newValue.Replace("http:/", "http://");

@@ -60,12 +60,12 @@ namespace BeltaZa.Tests
         [Fact]
         public void WritesSettingsAndBacksThemUp()
         {
-            Run("ServerPath=http:/intranet/beltaza/", "VersionDescription=Site&nbsp;edition", "ProxyUsername=dummyProxy");
+            Run("ServerPath=http:/intranet/beltaza/?id=7", "VersionDescription=Site&nbsp;edition", "ProxyUsername=dummyProxy");
 
-            Assert.Equal("http://intranet/beltaza/", Value("ServerPath"));
+            Assert.Equal("http://intranet/beltaza/?id=7", Value("ServerPath"));
             Assert.Equal("Site edition", Value("VersionDescription"));
             Assert.Equal("keep", Value("ProxyUsername"));
-            Assert.Equal("ServerPath=http://intranet/beltaza/ VersionDescription=Site&nbsp;edition ", File.ReadAllText(BackupPath));
+            Assert.Equal("ServerPath=http://intranet/beltaza/?id=7 VersionDescription=Site&nbsp;edition ", File.ReadAllText(BackupPath));
         }
 
         [Fact]

@@ -112,6 +112,14 @@ namespace BeltaZa.Tests
         }
 
         [Fact]
+        public void PriorWeekStartsOnLastWeeksMonday()
+        {
+            var start = StatisticsConversion.ToStartDate(Enums.StatisticsHistory.PriorWeek);
+            Assert.Equal(DayOfWeek.Monday, start.DayOfWeek);
+            Assert.InRange((DateTime.Today - start).TotalDays, 7, 13);
+        }
+
+        [Fact]
         public void PercentageOfMonthUsesTheMonthLength()
         {
             Assert.Equal(0.5m, StatisticsConversion.PercentageMonthComplete(new DateTime(2024, 4, 15)));

@@ -507,7 +507,7 @@ namespace BeltaZa.Framework.Universal
             // negative.
             int daysOffset = DaysPastStartWeek(sunday, startingDay);
 
-            sunday.AddDays(daysOffset);
+            sunday = sunday.AddDays(daysOffset);
 
             return StripTime(sunday);
         }
