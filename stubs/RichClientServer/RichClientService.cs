@@ -380,9 +380,10 @@ namespace BeltaZa.Stubs.RichClientServer
             return account;
         }
 
+        /// <summary>The account with this username, or with this directory identity (UserSSID) for a directory login.</summary>
         private Account FindByUsername(string name)
         {
-            return name == null ? null : store.Accounts.FirstOrDefault(a => string.Equals(a.Username, name, StringComparison.OrdinalIgnoreCase));
+            return name == null ? null : store.Accounts.FirstOrDefault(a => string.Equals(a.Username, name, StringComparison.OrdinalIgnoreCase) || a.UserSSID == name);
         }
 
         /// <summary>Null for text that is not a value encrypted with the shared key.</summary>

@@ -12,7 +12,8 @@ namespace BeltaZa.Client.Tests
 {
     /// <summary>
     /// The client's web service calls (Services) against the stub server and its accounts.json.
-    /// These tests change the accounts changer and reset and create new.user@example.com.
+    /// These tests change the accounts changer and reset and create new.user@example.com and
+    /// directory.user@example.com.
     /// </summary>
     public class ServicesTests
     {
@@ -170,6 +171,19 @@ namespace BeltaZa.Client.Tests
             Assert.True(id > 0);
             Assert.Equal(Enums.LoginResult.LoginSuccess, Services.Login(E("new.user@example.com"), E("pw4321"), false));
             Assert.Equal(-1, Services.CreatePatient(1, "Nora", "User", "F", "new.user@example.com", E("pw4321")));
+        }
+
+        [Fact]
+        public void DirectoryLogin_OfACreatedAccount_CarriesTheLaterCalls()
+        {
+            // What SetupActiveDirectory sends: the domain SID as the password, the user SID as the login.
+            const string domain = "S-1-5-21-1004336348-1177238915-682003330";
+            const string user = domain + "-1107";
+            Assert.Contains("1|1|BeltaZa Demo Company", Services.CreatePatientDivisionsAllowedActiveDirectory(domain));
+            Assert.True(Services.CreatePatient(1, "Dirk", "Directory", "Male", "directory.user@example.com", E(domain), user) > 0);
+
+            Assert.Equal(Enums.LoginResult.LoginSuccess, Services.Login(E(user), E(domain), true));
+            Assert.True(Services.SaveComputerUsage(new ComputerUsageWrapper { IsNew = true, StartDate = DateTime.Today, EndDate = DateTime.Now, ComputerUsage = DateTime.Now }) > 0);
         }
     }
 }
