@@ -728,25 +728,34 @@ namespace BeltaZa.Client.RichClient
             {
                 case SetupMode.Login:
                     BackgroundImage = Resources.setup_background;
-                    ClientSize = new Size(401, 375);
+                    ClientSize = Scaled(401, 375);
                     lblDescription.Text = "Please enter your BeltaZa login";
                     break;
                 case SetupMode.NewUser:
                     BackgroundImage = Resources.setupextended_background;
-                    ClientSize = new Size(401, 435);
+                    ClientSize = Scaled(401, 435);
                     lblDescription.Text = "New user - please enter your details";
                     break;
                 case SetupMode.PasswordReset:
                     BackgroundImage = Resources.setupextended2_background;
-                    ClientSize = new Size(401, 375);
+                    ClientSize = Scaled(401, 375);
                     lblDescription.Text = Resources.PasswordReset_Title;
                     break;
                 case SetupMode.Proxy:
                     BackgroundImage = Resources.setupextended2_background;
-                    ClientSize = new Size(401, 405);
+                    ClientSize = Scaled(401, 405);
                     lblDescription.Text = "Proxy server login";
                     break;
             }
+        }
+
+        /// <summary>
+        /// A size of the designed layout, scaled as the form's font scaled every control when the
+        /// form was built (the designer's font measured 6 x 13).
+        /// </summary>
+        private Size Scaled(int width, int height)
+        {
+            return Size.Round(new SizeF(width * CurrentAutoScaleDimensions.Width / 6F, height * CurrentAutoScaleDimensions.Height / 13F));
         }
 
         private void ShowResult(string text)
@@ -936,7 +945,6 @@ namespace BeltaZa.Client.RichClient
             {
                 case Enums.PasswordResetResult.Success:
                     SetMode(SetupMode.Login);
-                    txtUsername.Text = txtResetEmail.Text;
                     ShowResult("A new password has been sent to your email address.");
                     break;
                 case Enums.PasswordResetResult.SurnameInvalid:

@@ -205,6 +205,15 @@ namespace BeltaZa.Client.RichClient
             txtDetails.Text = exception.ToString();
         }
 
+        /// <summary>
+        /// A size of the designed layout, scaled as the form's font scaled every control when the
+        /// form was built (the designer's font measured 6 x 13).
+        /// </summary>
+        private System.Drawing.Size Scaled(int width, int height)
+        {
+            return System.Drawing.Size.Round(new System.Drawing.SizeF(width * CurrentAutoScaleDimensions.Width / 6F, height * CurrentAutoScaleDimensions.Height / 13F));
+        }
+
         #region Events
         /// <summary>
         /// Shows the details below the message and grows the form to hold them, or hides them
@@ -216,12 +225,12 @@ namespace BeltaZa.Client.RichClient
             if (txtDetails.Visible)
             {
                 skinButtonDetails.Text = Resources.UnhandledException_ShowDetails_Shown;
-                ClientSize = new System.Drawing.Size(380, 400);
+                ClientSize = Scaled(380, 400);
             }
             else
             {
                 skinButtonDetails.Text = Resources.UnhandledException_ShowDetails_Hidden;
-                ClientSize = new System.Drawing.Size(380, 230);
+                ClientSize = Scaled(380, 230);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BeltaZa.Client.RichClient;
@@ -49,6 +50,51 @@ namespace BeltaZa.Client.Tests
         {
             form.GetType().GetMethod(name + "_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(form, new object[] { Find<LinkLabel>(form, name), null });
+        }
+
+        /// <summary>
+        /// Every visible control, the error marks included, lies inside the form's client area,
+        /// and no two visible controls of one parent overlap.
+        /// </summary>
+        private static void AssertShownWhole(Form form, Control parent = null)
+        {
+            var shown = (parent ?? form).Controls.Cast<Control>().Where(c => c.Visible).ToList();
+            foreach (var control in shown)
+            {
+                var bounds = form.RectangleToClient(control.RectangleToScreen(control.ClientRectangle));
+                Assert.True(form.ClientRectangle.Contains(bounds), control.Name + " " + bounds + " lies outside " + form.ClientRectangle);
+                Assert.DoesNotContain(shown, other => other != control && other.Bounds.IntersectsWith(control.Bounds));
+                AssertShownWhole(form, control);
+            }
+        }
+
+        [Fact]
+        public void Setup_EachPage_ShowsWhole()
+        {
+            UiThread.Run(() =>
+            {
+                var setup = new Setup();
+                setup.Show();
+                AssertShownWhole(setup);
+
+                ClickLink(setup, "lnkNewUser");
+                Find<TextBox>(setup, "txtGivenName").Text = "Dia";
+                Find<TextBox>(setup, "txtEmail").Text = "dialog@nowhere.example.net";
+                Find<TextBox>(setup, "txtNewPassword").Text = "Secure123";
+                Click(setup, "btnOK");
+                AssertShownWhole(setup);
+                Find<TextBox>(setup, "txtFamilyName").Text = "Log";
+                Click(setup, "btnOK");
+                Assert.Equal(Resource("NewUser_EmailDomainInvalid"), Find<Label>(setup, "lblResult").Text);
+                AssertShownWhole(setup);
+
+                Click(setup, "btnCancel");
+                ClickLink(setup, "lnkPasswordReset");
+                AssertShownWhole(setup);
+                setup.RefreshLogin();
+                AssertShownWhole(setup);
+                setup.Close();
+            });
         }
 
         [Fact]
@@ -187,21 +233,33 @@ namespace BeltaZa.Client.Tests
         }
 
         [Fact]
-        public void Setup_PasswordReset_ReturnsToLoginWithTheEmail()
+        public void Setup_PasswordReset_ReturnsToLoginThatTakesTheNewPassword()
         {
+            const string line = "ResetPassword: new password for reset@example.com: ";
+            var resetsBefore = StubServer.Output.Count(l => l.StartsWith(line));
+            var setup = UiThread.Run(() =>
+            {
+                var form = new Setup();
+                form.Show();
+                ClickLink(form, "lnkPasswordReset");
+                Find<TextBox>(form, "txtResetEmail").Text = "reset@example.com";
+                Find<TextBox>(form, "txtSurname").Text = "Resetter";
+                Click(form, "btnOK");
+
+                Assert.True(Find<Panel>(form, "panelLogin").Visible);
+                Assert.Equal(string.Empty, Find<TextBox>(form, "txtUsername").Text);
+                Assert.True(Find<Label>(form, "lblResult").Visible);
+                return form;
+            });
+
+            // The server writes the new password to its console, as the real one e-mails it.
+            Assert.True(UiThread.WaitFor(() => StubServer.Output.Count(l => l.StartsWith(line)) > resetsBefore));
             UiThread.Run(() =>
             {
-                var setup = new Setup();
-                setup.Show();
-                ClickLink(setup, "lnkPasswordReset");
-                Find<TextBox>(setup, "txtResetEmail").Text = "reset@example.com";
-                Find<TextBox>(setup, "txtSurname").Text = "Resetter";
+                Find<TextBox>(setup, "txtUsername").Text = "reset";
+                Find<TextBox>(setup, "txtPassword").Text = StubServer.Output.Last(l => l.StartsWith(line)).Substring(line.Length);
                 Click(setup, "btnOK");
-
-                Assert.True(Find<Panel>(setup, "panelLogin").Visible);
-                Assert.Equal("reset@example.com", Find<TextBox>(setup, "txtUsername").Text);
-                Assert.True(Find<Label>(setup, "lblResult").Visible);
-                setup.Close();
+                Assert.Equal(DialogResult.OK, setup.DialogResult);
             });
         }
 
@@ -306,10 +364,12 @@ namespace BeltaZa.Client.Tests
                 Assert.True(details.Visible);
                 Assert.Contains("details of the failure", details.Text);
                 Assert.Equal(Resource("UnhandledException_ShowDetails_Shown"), button.Text);
+                AssertShownWhole(form);
 
                 button.PerformClick();
                 Assert.False(details.Visible);
                 Assert.Equal(Resource("UnhandledException_ShowDetails_Hidden"), button.Text);
+                AssertShownWhole(form);
                 form.Close();
             });
         }

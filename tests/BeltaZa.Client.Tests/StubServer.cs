@@ -23,6 +23,9 @@ namespace BeltaZa.Client.Tests
         /// <summary>The web service address (the client's BeltaZa_Client_RichClient_RichClientRef_RichClient setting).</summary>
         public static string Url { get; } = BaseUrl + "RichClient.asmx";
 
+        /// <summary>The lines the server has written to its console, where a password reset writes the new password.</summary>
+        public static readonly System.Collections.Concurrent.ConcurrentQueue<string> Output = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
         public static void EnsureStarted()
         {
             lock (sync)
@@ -60,7 +63,7 @@ namespace BeltaZa.Client.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             });
-            server.OutputDataReceived += (s, e) => { };
+            server.OutputDataReceived += (s, e) => { if (e.Data != null) Output.Enqueue(e.Data); };
             server.ErrorDataReceived += (s, e) => { };
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
