@@ -49,11 +49,12 @@ namespace BeltaZa.Tests
             var e = new BaseEvent { Message = "disk full", Source = "Cache", LogSource = Enums.LogSource.Client };
             e.AddAdditionalProperty("user", "bob");
             e.AddAdditionalProperty("drive", "C");
+            e.AddAdditionalProperty("filter", "a|b%7C");
             string text = e.GenerateBaseEventLogText();
             Assert.Contains("Event message: disk full", text);
             Assert.Contains("Application type: Client", text);
             Assert.Contains("Machine name: " + Environment.MachineName, text);
-            Assert.Contains("user: bob" + Environment.NewLine + "drive: C", text);
+            Assert.Contains("user: bob" + Environment.NewLine + "drive: C" + Environment.NewLine + "filter: a|b%7C", text);
             Assert.Equal(Environment.MachineName, e.SourceComputer);
         }
 
@@ -125,6 +126,18 @@ namespace BeltaZa.Tests
             Assert.Equal(0.5m, StatisticsConversion.PercentageMonthComplete(new DateTime(2024, 4, 15)));
             Assert.Equal(1m, StatisticsConversion.PercentageMonthComplete(new DateTime(2024, 2, 29)));
         }
+
+        [Fact]
+        public void PastMonthAndQuarterEndsAreTheLastSecondOfTheirPeriod()
+        {
+            // Measured from today, so a wrong end shows only while today's month or quarter ends
+            // before the 31st.
+            for (int n = 0; n <= 12; n++)
+            {
+                Assert.Equal(StatisticsConversion.PastCalendarMonth(n - 1).AddSeconds(-1), StatisticsConversion.PastCalendarMonthEnd(n));
+                Assert.Equal(StatisticsConversion.PastCalendarQuarter(n - 1).AddSeconds(-1), StatisticsConversion.PastCalendarQuarterEnd(n));
+            }
+        }
     }
 
     public class UtilityTests
@@ -152,7 +165,7 @@ namespace BeltaZa.Tests
         {
             Assert.Equal(12, Conversion.ToSafeInt(" 12 "));
             Assert.Equal(5, Conversion.ToSafeInt("abc", 5));
-            Assert.Equal(7, Conversion.ToSafeInt("0", 7));
+            Assert.Equal(0, Conversion.ToSafeInt("0", 7));
             Assert.Equal(3, Conversion.ToSafeInt(null, 3));
             Assert.Equal(string.Empty, Conversion.ToSafeString(null));
         }

@@ -39,7 +39,7 @@ namespace BeltaZa.Framework.Universal
         /// <param name="dat">Date in the year</param>
         public static decimal PercentageYearComplete(DateTime dat)
         {
-            return Convert.ToDecimal((decimal)(Convert.ToInt32(dat.DayOfYear)) / 365);
+            return Convert.ToDecimal((decimal)(Convert.ToInt32(dat.DayOfYear)) / (decimal)(new DateTime(dat.Year, 12, 31).DayOfYear));
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace BeltaZa.Framework.Universal
         /// </summary>
         public static DateTime PastCalendarMonthEnd(int months)
         {
-            return CurrentCalendarMonthEnd().AddMonths(-months);
+            return PastCalendarMonth(months).AddMonths(1).AddSeconds(-1);
         }
 
 
@@ -451,7 +451,7 @@ namespace BeltaZa.Framework.Universal
         /// <param name="quarters">Quarters (3 months back)</param>
         public static DateTime PastCalendarQuarterEnd(int quarters)
         {
-            return CurrentCalendarQuarterEnd().AddMonths(-(3 * quarters));
+            return PastCalendarQuarter(quarters).AddMonths(3).AddSeconds(-1);
         }
 
         public static DateTime CurrentCalendarMonth()

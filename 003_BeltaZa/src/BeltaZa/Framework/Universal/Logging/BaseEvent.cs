@@ -212,14 +212,14 @@ namespace BeltaZa.Framework.Universal.Logging
             // Null input is not caught here and fails at Split.
             if (additionalProperties != string.Empty)
             {
-                // The stored format is key|value|key|value. A '|' inside a key or value shifts
-                // every later pair, and an odd number of pieces throws IndexOutOfRangeException at
-                // pairs[i + 1].
+                // The stored format is key|value|key|value, with '%' and '|' inside a key or value
+                // written as %25 and %7C, so each piece is one key or value. An odd number of
+                // pieces throws IndexOutOfRangeException at pairs[i + 1].
                 string[] pairs = additionalProperties.Split(Convert.ToChar("|"));
 
                 for (int i = 0; i < pairs.Length; i += 2)
                 {
-                    col.Add(pairs[i], pairs[i + 1]);
+                    col.Add(UnescapeSeparator(pairs[i]), UnescapeSeparator(pairs[i + 1]));
                 }
             }
 
@@ -235,9 +235,9 @@ namespace BeltaZa.Framework.Universal.Logging
 
             foreach (string str in col.AllKeys)
             {
-                s.Append(str);
+                s.Append(EscapeSeparator(str));
                 s.Append("|");
-                s.Append(col[str]);
+                s.Append(EscapeSeparator(col[str]));
                 s.Append("|");
             }
 
@@ -262,12 +262,28 @@ namespace BeltaZa.Framework.Universal.Logging
             // string starts with "|".
             if (AdditionalProperties == string.Empty)
             {
-                AdditionalProperties = key + "|" + value;
+                AdditionalProperties = EscapeSeparator(key) + "|" + EscapeSeparator(value);
             }
             else
             {
-                AdditionalProperties = AdditionalProperties + "|" + key + "|" + value;
+                AdditionalProperties = AdditionalProperties + "|" + EscapeSeparator(key) + "|" + EscapeSeparator(value);
             }
+        }
+
+        /// <summary>
+        /// Writes '%' and the '|' separator of the additional properties block as %25 and %7C
+        /// </summary>
+        private static string EscapeSeparator(string text)
+        {
+            return (text ?? string.Empty).Replace("%", "%25").Replace("|", "%7C");
+        }
+
+        /// <summary>
+        /// Reads back a key or value written by EscapeSeparator
+        /// </summary>
+        private static string UnescapeSeparator(string text)
+        {
+            return text.Replace("%7C", "|").Replace("%25", "%");
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace BeltaZa.Framework.Universal.Mail
 
         public static void SMTPSend(string to, string from, string fromDisplay, string subject, string body, string smtpServer, string smtpUser, string smtpPassword)
         {
-		    MailMessage msg = new MailMessage();
+		    using MailMessage msg = new MailMessage();
 
             msg.From = new MailAddress(from, fromDisplay);
             msg.Priority = MailPriority.Normal;
@@ -19,7 +19,7 @@ namespace BeltaZa.Framework.Universal.Mail
             msg.To.Add(new MailAddress(to));
             msg.Body = body;
 
-            SmtpClient smtp = new SmtpClient(smtpServer);
+            using SmtpClient smtp = new SmtpClient(smtpServer);
 
             if (smtpUser != string.Empty && smtpPassword != string.Empty)
             {
@@ -31,7 +31,7 @@ namespace BeltaZa.Framework.Universal.Mail
 
         public static void SMTPSendHtml(string to, string from, string fromDisplay, string subject, string body, string smtpServer, string smtpUser, string smtpPassword)
         {
-            MailMessage msg = new MailMessage();
+            using MailMessage msg = new MailMessage();
 
             msg.From = new MailAddress(from, fromDisplay);
             msg.Priority = MailPriority.Normal;
@@ -40,7 +40,7 @@ namespace BeltaZa.Framework.Universal.Mail
             msg.Body = body;
             msg.IsBodyHtml = true;
 
-            SmtpClient smtp = new SmtpClient(smtpServer);
+            using SmtpClient smtp = new SmtpClient(smtpServer);
 
             if (smtpUser != string.Empty && smtpPassword != string.Empty)
             {
@@ -52,7 +52,7 @@ namespace BeltaZa.Framework.Universal.Mail
 
         public static void SMTPCalendarDefined(System.Net.Mail.MailMessage msg, string calendarBody, string calendarName, string smtpServer, string smtpUser, string smtpPassword)
         {
-            SmtpClient smtp = new SmtpClient(smtpServer);
+            using SmtpClient smtp = new SmtpClient(smtpServer);
 
             if (smtpUser != string.Empty && smtpPassword != string.Empty)
             {
@@ -72,7 +72,7 @@ namespace BeltaZa.Framework.Universal.Mail
         {
 
 
-            MailMessage msg = new MailMessage();
+            using MailMessage msg = new MailMessage();
 
             msg.From = new MailAddress(from, fromDisplay);
             msg.Priority = MailPriority.Normal;
@@ -81,7 +81,7 @@ namespace BeltaZa.Framework.Universal.Mail
             msg.IsBodyHtml = true;
             msg.Body = body;
 
-            SmtpClient smtp = new SmtpClient(smtpServer);
+            using SmtpClient smtp = new SmtpClient(smtpServer);
 
             if (smtpUser != string.Empty && smtpPassword != string.Empty)
             {

@@ -13,8 +13,7 @@ namespace BeltaZa.Framework.Universal.Utilities
 
             Int32 rValue;
 
-            Int32.TryParse(candidate.ToString(), out rValue);
-            if (rValue == 0) return DefaultValue;
+            if (!Int32.TryParse(candidate.ToString(), out rValue)) return DefaultValue;
 
             return rValue;
 

@@ -10,11 +10,12 @@ namespace BeltaZa.Framework.Universal.Utilities
         {
 
             Bitmap _thumbnailImage = null;
+            Bitmap originalBMP = null;
 
 
             try
             {
-                Bitmap originalBMP = new Bitmap(pOriginalFilePath);
+                originalBMP = new Bitmap(pOriginalFilePath);
 
                 ImageFormat originalFormat = originalBMP.RawFormat;
 
@@ -25,7 +26,7 @@ namespace BeltaZa.Framework.Universal.Utilities
                 if (originalBMP.Width < pThumbnailWidth && originalBMP.Height < pThumbnailHeight) return originalBMP;
 
 
-                if (originalBMP.Width > originalBMP.Height)
+                if ((decimal)originalBMP.Width / pThumbnailWidth > (decimal)originalBMP.Height / pThumbnailHeight)
                 {
                     resizePercent = ((decimal)pThumbnailWidth / (decimal)originalBMP.Width);
                     thumbnailWidth = pThumbnailWidth;
@@ -43,7 +44,7 @@ namespace BeltaZa.Framework.Universal.Utilities
 
                 _thumbnailImage = new Bitmap(thumbnailWidth, thumbnailHeight);
 
-                Graphics g = Graphics.FromImage(_thumbnailImage);
+                using Graphics g = Graphics.FromImage(_thumbnailImage);
                 g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                 g.FillRectangle(Brushes.White, 0, 0, thumbnailWidth, thumbnailHeight);
                 g.DrawImage(originalBMP, 0, 0, thumbnailWidth, thumbnailHeight);
@@ -56,6 +57,7 @@ namespace BeltaZa.Framework.Universal.Utilities
             }
             catch
             {
+                if (originalBMP != null) originalBMP.Dispose();
                 return null;
             }
 
