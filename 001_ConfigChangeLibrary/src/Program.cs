@@ -134,10 +134,10 @@ namespace ConfigChangeLibrary
             reader.Close();
 
             //only write to file if variable hasnt previously been changed by a service
-            if (content == null || content == string.Empty || !content.Contains(variableName + "="))
+            if (content == null || content == string.Empty || !(" " + content).Contains(" " + variableName + "="))
             {
                 var fs = File.Open(logFile, FileMode.Append, FileAccess.Write);
-                var temp = new ASCIIEncoding();
+                var temp = new UTF8Encoding();
                 // Spaces in the value become "&nbsp;" because a single space separates the pairs
                 // in the backup file, and each value must stay one token when the file is split on
                 // ' '.
