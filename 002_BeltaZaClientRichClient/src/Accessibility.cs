@@ -52,6 +52,7 @@ namespace BeltaZa.Client.RichClient
                 // Change forecolor on enter
                 ForeColor = Constants.SkinButtonGreyOver;
             }
+            base.OnMouseEnter(e);
         }
 
         protected override void OnMouseLeave(EventArgs e)
@@ -61,6 +62,7 @@ namespace BeltaZa.Client.RichClient
                 // Change forecolor on leave
                 ForeColor = Constants.SkinButtonGreyOut;
             }
+            base.OnMouseLeave(e);
         }
     }
 }

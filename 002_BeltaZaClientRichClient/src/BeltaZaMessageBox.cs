@@ -353,8 +353,9 @@ namespace BeltaZa.Client.RichClient
         /// </summary>
         private void BeltaZaMessageBox_KeyDown(object sender, KeyEventArgs e)
         {
-            // OK/Cancel is tested before OK. The last branch serves every other layout, including
-            // Yes/No, with Enter giving Yes and Escape giving No.
+            // OK/Cancel is tested before OK. The last branch serves Retry/Cancel, with Enter giving
+            // Retry and Escape giving Cancel, and every other layout, including Yes/No, with Enter
+            // giving Yes and Escape giving No.
             if (panelOkCancel.Visible)
             {
                 if (e.KeyCode == Keys.Return)
@@ -384,13 +385,13 @@ namespace BeltaZa.Client.RichClient
                 if (e.KeyCode == Keys.Return)
                 {
                     e.Handled = true;
-                    DialogResult = DialogResult.Yes;
+                    DialogResult = panelClose.Visible ? DialogResult.Retry : DialogResult.Yes;
                     this.Close();
                 }
                 else if (e.KeyCode == Keys.Escape)
                 {
                     e.Handled = true;
-                    DialogResult = DialogResult.No;
+                    DialogResult = panelClose.Visible ? DialogResult.Cancel : DialogResult.No;
                     this.Close();
                 }
             }

@@ -73,6 +73,7 @@ namespace BeltaZa.Client.RichClient
                request = null;
                response = null;
 
+               System.IO.FileStream outputStream = null;
                try {
                    System.IO.FileInfo dirReal = new System.IO.FileInfo(file.Path);
                    if (!System.IO.Directory.Exists(dirReal.DirectoryName))
@@ -81,7 +82,7 @@ namespace BeltaZa.Client.RichClient
                    }
                    // Create overwrites an existing file. FileShare.Read lets others read it during
                    // the write.
-                   System.IO.FileStream outputStream = new System.IO.FileStream(file.Path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
+                   outputStream = new System.IO.FileStream(file.Path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
                    // GetBuffer returns the whole internal buffer, which can be longer than the
                    // data. Position equals the bytes written, so only that many are saved.
                    outputStream.Write(_tempStream.GetBuffer(), 0, System.Convert.ToInt32(_tempStream.Position));
@@ -96,6 +97,10 @@ namespace BeltaZa.Client.RichClient
                }
                catch
                {
+                   if (outputStream != null)
+                   {
+                       outputStream.Close();
+                   }
                    // When MustSave is set, a failed save leaves Complete false and the downloaded
                    // bytes are dropped. Otherwise the in-memory copy is handed to the file
                    // instead.
@@ -109,6 +114,11 @@ namespace BeltaZa.Client.RichClient
            }
            catch
            {
+               // Closing the response stream also releases the response and its connection.
+               if (responseStream != null)
+               {
+                   responseStream.Close();
+               }
                // A failed download leaves Complete false, so a later DownloadAll call retries it.
                return;
            }        

@@ -678,13 +678,16 @@ namespace BeltaZa.Client.RichClient
             webBrowser.Document.InvokeScript("sessionStateAbandon");
         }
         /// <summary>
-        /// Requires the session browser and its timer to exist; callers reach it only while content
-        /// is open.
+        /// Requires the session browser to exist; its timer exists only once a content page has
+        /// loaded.
         /// </summary>
         public void AbandonContent()
         {
             contentInProgress = false;
-            sessionBrowserTimer.Stop();
+            if (sessionBrowserTimer != null)
+            {
+                sessionBrowserTimer.Stop();
+            }
             sessionBrowser.Visible = false;
             webBrowser.Visible = true;
             sessionBrowserClosing = true;
@@ -900,8 +903,15 @@ namespace BeltaZa.Client.RichClient
             }
             catch (System.NullReferenceException)
             {
-                System.Threading.Thread.Sleep(500);
-                this.CloseWindow();
+                // The page has not loaded yet: close once it has, without holding up the UI
+                // thread that loads it.
+                WebBrowserDocumentCompletedEventHandler closeOnLoad = null;
+                closeOnLoad = (sender, e) =>
+                {
+                    this.webBrowser.DocumentCompleted -= closeOnLoad;
+                    this.CloseWindow();
+                };
+                this.webBrowser.DocumentCompleted += closeOnLoad;
             }
 
         }

@@ -41,7 +41,7 @@ namespace BeltaZa.Client.RichClient
 
 			// GetProxy returns the target address itself when it bypasses the proxy, so no
 			// credentialed proxy is built and callers fall back to the default.
-			if (requestProxyString == sUrl) return null;
+			if (requestProxyString == new Uri(sUrl).AbsoluteUri) return null;
 
 			webProxyWCredentials = new WebProxy(requestProxyString, true);
 

@@ -208,6 +208,11 @@ namespace BeltaZa.Client.RichClient
 
         public static void LoadAsync_Complete(object sender, RichClientRef.LoadCompletedEventArgs e)
         {
+            // A failed request is dropped here, as for new messages, and the data loaded before
+            // stays.
+            if (e.Error != null)
+                return;
+
             // Data is initialized before the event is raised, so subscribers can read it in their
             // handlers.
             Reminder.DataAccess.Initialize(e.Result);

@@ -350,6 +350,35 @@ namespace BeltaZa.Client.Tests
         }
 
         [Fact]
+        public void RetryBox_EnterIsRetryEscapeIsCancel_ItsButtonsTellHover()
+        {
+            // The box Main and FormHidden show when a break page fails to load.
+            Func<Keys, DialogResult> press = key => UiThread.Run(() =>
+            {
+                var box = new BeltaZaMessageBox("Break", "The break could not be loaded.", BeltaZaMessageBox.Status.info, MessageBoxButtons.RetryCancel);
+                box.Show();
+                box.GetType().GetMethod("BeltaZaMessageBox_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { box, new KeyEventArgs(key) });
+                return box.DialogResult;
+            });
+            Assert.Equal(DialogResult.Retry, press(Keys.Return));
+            Assert.Equal(DialogResult.Cancel, press(Keys.Escape));
+
+            UiThread.Run(() =>
+            {
+                var box = new BeltaZaMessageBox("Break", "The break could not be loaded.", BeltaZaMessageBox.Status.info, MessageBoxButtons.RetryCancel);
+                box.Show();
+                var retry = Find<Button>(box, "btnRetry");
+                var seen = string.Empty;
+                retry.MouseEnter += (s, e) => seen += "enter ";
+                retry.MouseLeave += (s, e) => seen += "leave";
+                foreach (var name in new[] { "OnMouseEnter", "OnMouseLeave" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(retry, new object[] { EventArgs.Empty });
+                Assert.Equal("enter leave", seen);
+                box.Close();
+            });
+        }
+
+        [Fact]
         public void UnhandledException_DetailsButtonShowsAndHidesTheException()
         {
             UiThread.Run(() =>

@@ -105,6 +105,17 @@ namespace BeltaZa.Client.Tests
             });
         }
 
+        /// <summary>The session popup, as DisplayReminderPopup makes it.</summary>
+        private static FormSlideUp Popup()
+        {
+            return UiThread.Run(() => new FormSlideUp((s, e) => { }, form));
+        }
+
+        private static T PopupField<T>(FormSlideUp popup, string name)
+        {
+            return (T)typeof(FormSlideUp).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
+        }
+
         private static bool StaysFalse(Func<bool> condition, int ms)
         {
             return !UiThread.WaitFor(condition, ms);
@@ -154,6 +165,58 @@ namespace BeltaZa.Client.Tests
 
             Assert.True(StaysFalse(() => GlobalVariables.SessionDue, 1000));
             Assert.True(UiThread.WaitFor(() => GlobalVariables.SessionDue, 3000));
+        }
+
+        [Fact]
+        public void SnoozeList_Placeholder_KeepsTheReminderTimer()
+        {
+            var popup = Popup();
+            try
+            {
+                UiThread.Run(() =>
+                {
+                    // A shown session's re-alert timer runs; the popup's list shows the last
+                    // snooze, and the user picks the placeholder.
+                    form.StartSessionReminderTimer(0);
+                    popup.SetReminderPeriod(1);
+                    PopupField<ComboBox>(popup, "cmbRemindAgainIn").SelectedIndex = 0;
+                    Assert.True(Field<Timer>("sessionReminderTimer").Enabled);
+                });
+            }
+            finally
+            {
+                UiThread.Run(() =>
+                {
+                    form.StopSessionReminderTimerNoUI();
+                    popup.Dispose();
+                });
+            }
+        }
+
+        [Fact]
+        public void MessagePopup_WithoutAnImagePath_FadesInAndTakesTheMouse()
+        {
+            var popup = Popup();
+            try
+            {
+                // A message popup ("" trigger) whose message has no image.
+                Action show = () => popup.SlideUpAnimateUpStart("Message", "A new message", null, null, true, false, "", "", "", "");
+                UiThread.Run(show);
+                Assert.True(UiThread.WaitFor(() => PopupField<Timer>(popup, "slideUpPauseTimer").Enabled));
+
+                UiThread.Run(() =>
+                {
+                    popup.HideSlideUp();
+                    show();
+                    // The mouse enters while it fades in.
+                    typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(popup, new object[] { EventArgs.Empty });
+                    Assert.Equal(1.0, popup.Opacity);
+                });
+            }
+            finally
+            {
+                UiThread.Run(() => popup.Dispose());
+            }
         }
 
         [Fact]

@@ -129,6 +129,60 @@ namespace BeltaZa.Client.Tests
         }
 
         [Fact]
+        public void ReloadedProfileReplacesTodaysUsageAndTheMicroSystemSwitch()
+        {
+            var unsent = new ComputerUsageWrapper { StartDate = DateTime.Today.AddDays(-1), IsNew = true };
+            var saved = new ComputerUsageWrapper { Id = 7, StartDate = DateTime.Today, KeyUsage = 5 };
+            var reloaded = new ComputerUsageWrapper { Id = 7, StartDate = DateTime.Today, KeyUsage = 40 };
+            LoadProfile(new ScheduleWrapper[0], new[] { "microsystemenabled" }, new[] { "true" });
+            DataAccess.ComputerUsage.Clear();
+            DataAccess.ComputerUsage.Add(unsent);
+            DataAccess.ComputerUsage.Add(saved);
+            Assert.True(DataAccess.MicropauseControl_SystemEnabled);
+
+            // The page's "prefinit" reloads the profile (Services.LoadAsync).
+            DataAccess.Initialize(new ProfileClientWrapper
+            {
+                Schedule = new ScheduleWrapper[0],
+                ScheduleMiniBreak = new ScheduleWrapper[0],
+                ComputerUsage = new[] { reloaded },
+                Reminders = new ReminderWrapper[0],
+                Permissions = new string[0],
+                PermissionsValues = new string[0],
+                Preferences = new[] { "microsystemenabled" },
+                PreferencesValues = new[] { "false" }
+            });
+
+            Assert.Same(reloaded, DataAccess.RetrieveComputerUsage());
+            Assert.Equal(new[] { unsent, reloaded }, DataAccess.ComputerUsage);
+            Assert.False(DataAccess.MicropauseControl_SystemEnabled);
+        }
+
+        [Fact]
+        public void NextScheduledTimeOnTheFollowingDayHasThatDaysDate()
+        {
+            // Today's number as the callers give it (Monday 1 to Sunday 7), late in the evening.
+            int today = DateTime.Now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
+            var tomorrow = DateTime.Today.AddDays(1);
+            var times = new System.Collections.Generic.List<string> { tomorrow.DayOfWeek.ToString() + "|9|30" };
+
+            UiThread.Run(() =>
+            {
+                var form = new FormHidden(false, null);
+                try
+                {
+                    // Past Sunday the search does not look ahead.
+                    var expected = today == 7 ? DateTime.MinValue : tomorrow.AddHours(9).AddMinutes(30);
+                    Assert.Equal(expected, Call(form, "RetrieveNextScheduledTimeDate", times, today, 23, 59));
+                }
+                finally
+                {
+                    form.Dispose();
+                }
+            });
+        }
+
+        [Fact]
         public void LiveHigherPriorityHistoryHoldsMicropauseBackAndExpiredRowsGo()
         {
             LoadProfile(new ScheduleWrapper[0], new[] { "reminderclass", "microenabled", "microsystemenabled" }, new[] { "0", "true", "true" });

@@ -69,6 +69,24 @@ namespace BeltaZa.Client.Tests
         }
 
         [Fact]
+        public void RequestProxy_ForAnAddressTheProxyBypasses_IsTheDefault()
+        {
+            string user = GlobalVariables.ProxyUsername, password = GlobalVariables.ProxyPassword;
+            GlobalVariables.ProxyUsername = "proxyuser";
+            GlobalVariables.ProxyPassword = E("proxy123");
+            try
+            {
+                // No proxy is set here, so every address bypasses it, whatever its spelling.
+                Assert.Same(System.Net.WebRequest.DefaultWebProxy, Proxy.RetrieveRequestProxy("http://LOCALHOST:8080"));
+            }
+            finally
+            {
+                GlobalVariables.ProxyUsername = user;
+                GlobalVariables.ProxyPassword = password;
+            }
+        }
+
+        [Fact]
         public void LoadAsync_FillsDataAccessWithTheProfile()
         {
             Services.Login(E("demo"), E("demo123"), false);

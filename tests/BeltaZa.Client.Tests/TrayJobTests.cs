@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using BeltaZa.Client.RichClient;
 using BeltaZa.Client.RichClient.Reminder;
@@ -219,6 +220,31 @@ namespace BeltaZa.Client.Tests
         public void CheckForMessages_StopsAtThePageAtOnce()
         {
             ClickStopsAt("Check for Messages/Updates", "AbandonSession");
+        }
+
+        [Fact]
+        public void MainWindow_ClosedBeforeItsPageLoads_LeavesTheUiThreadFree()
+        {
+            var closing = Task.Run(() => UiThread.Run(() => GlobalVariables.MainForm.CloseWindow()));
+            Assert.True(closing.Wait(5000));
+        }
+
+        [Fact]
+        public void AltF4_MinimizesTheRunningMainWindow()
+        {
+            const int WM_SYSKEYDOWN = 0x104, WM_SYSKEYUP = 0x105;
+            StartMonitoring();
+            GlobalVariables.MainFormRunning = true;
+            UiThread.Run(() =>
+            {
+                foreach (var key in new[] { Tuple.Create(WM_SYSKEYDOWN, Keys.Menu), Tuple.Create(WM_SYSKEYDOWN, Keys.F4), Tuple.Create(WM_SYSKEYUP, Keys.F4) })
+                {
+                    var m = Message.Create(form.Handle, key.Item1, (IntPtr)key.Item2, IntPtr.Zero);
+                    form.SystemHooks.PreFilterMessage(ref m);
+                }
+            });
+
+            Assert.Equal(FormWindowState.Minimized, UiThread.Run(() => GlobalVariables.MainForm.WindowState));
         }
 
         [Fact]

@@ -14,9 +14,9 @@ namespace BeltaZa.Client.RichClient.Reminder
         #region .-- Initialization --.
 
         /// <summary>
-        /// Initialize adds to this list without clearing it, so entries from earlier calls stay.
-        /// RetrieveComputerUsage returns the first entry dated today, so an older one can win over
-        /// a newer one.
+        /// Initialize replaces the saved entries of this list with the profile's, and keeps those
+        /// still to be sent ahead of them. RetrieveComputerUsage returns the first entry dated
+        /// today.
         /// </summary>
         static List<ComputerUsageWrapper> computerUsage = new List<ComputerUsageWrapper>();
 
@@ -696,6 +696,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             triggers = profile.Triggers;
             liveUpdates = profile.LiveUpdates;
             reminders.Clear();
+            computerUsage.RemoveAll(usage => !usage.IsNew && !usage.IsUpdate);
 
             if(profile.ComputerUsage != null)
                 foreach (ComputerUsageWrapper computerUsageWrapper in profile.ComputerUsage)
@@ -728,11 +729,10 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 preferences.Add(names[i], values[i]);
 
-                // Only this exact lower-case name with the exact value "true" counts; "True" or
-                // "1" leave the flag alone. The flag is only ever set to true here and is not
-                // reset when Initialize runs again.
-                if (names[i] == "microsystemenabled" && values[i] == "true")
-                    MicropauseControl_SystemEnabled = true;
+                // Only this exact lower-case name sets the flag, and only the exact value "true"
+                // sets it to true; "True" or "1" clear it.
+                if (names[i] == "microsystemenabled")
+                    MicropauseControl_SystemEnabled = values[i] == "true";
             }
         }
         /// <summary>

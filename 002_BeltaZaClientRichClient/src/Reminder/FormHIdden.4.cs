@@ -462,7 +462,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 }
                 else
                 {
-                    slideBullet.SlideUpAnimateUpStart(title, FunctionHTMLStripTags(contents), Image.FromStream(image), identifier);
+                    slideBullet.SlideUpAnimateUpStart(title, FunctionHTMLStripTags(contents), this.RetrieveImage(image), identifier);
                     image.Close();
                 }
                 // The count goes up only when the slide-up started without throwing.
@@ -823,6 +823,17 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
         }
 
+        /// <summary>
+        /// An image made by Image.FromStream reads its stream for as long as it is shown, so it is
+        /// made from a copy in memory, and the caller may close the stream it gave.
+        /// </summary>
+        private Image RetrieveImage(Stream stream)
+        {
+            MemoryStream copy = new MemoryStream();
+            stream.CopyTo(copy);
+            return Image.FromStream(copy);
+        }
+
         private void DisplayReminderPopup(string actionName, BeltaZa.Framework.Universal.Enums.Enums.TriggerAction action, string title, string body, Stream image, string strImage)
         {
             if (slideUp == null)
@@ -863,7 +874,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                         try
                         {
                             image = this.RetrieveFileStream(strImage);
-                            imgImage = Image.FromStream(image);
+                            imgImage = this.RetrieveImage(image);
                         }
                         catch
                         {
@@ -883,14 +894,14 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     try
                     {
-                        imgImage = Image.FromStream(image);
+                        imgImage = this.RetrieveImage(image);
                     }
                     catch
                     {
                         try
                         {
                             image = this.RetrieveFileStream(strImage);
-                            imgImage = Image.FromStream(image);
+                            imgImage = this.RetrieveImage(image);
                         }
                         catch
                         {

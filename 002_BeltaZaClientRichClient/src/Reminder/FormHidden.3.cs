@@ -1061,7 +1061,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                         GlobalVariables.MainForm.ReminderApply("session", RetrieveReminderMergedText(reminderInfoArr[0], lastAction, lastSessionTriggerAction), RetrieveReminderMergedText(reminderInfoArr[1], lastAction, lastSessionTriggerAction), reminderInfoArr[3], reminderInfoArr[4], GlobalVariables.MainFormRunning);
                         break;
                     case "micropause":
-                        GlobalVariables.MainForm.ReminderApply("micropause", RetrieveReminderMergedText(reminderInfoArr[0], lastAction, lastSessionTriggerAction), RetrieveReminderMergedText(reminderInfoArr[1], lastAction, lastSessionTriggerAction), reminderInfoArr[3], reminderInfoArr[4], GlobalVariables.MainFormRunning);
+                        GlobalVariables.MainForm.ReminderApply("micropause", RetrieveReminderMergedText(reminderInfoArr[0], lastAction, lastMinBreakTriggerAction), RetrieveReminderMergedText(reminderInfoArr[1], lastAction, lastMinBreakTriggerAction), reminderInfoArr[3], reminderInfoArr[4], GlobalVariables.MainFormRunning);
                         break;
                 }
                 reminderContentRetrievalCount = 0;

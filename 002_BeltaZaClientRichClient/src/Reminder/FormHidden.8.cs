@@ -571,7 +571,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 					if (GlobalVariables.ScheduleBoxDisplayed == false)
 					{
 						GlobalVariables.ScheduleBoxDisplayed = true;
-						TotalMinutes = DateTime.Now.Subtract(lastSessionLaunched).Minutes;
+						TotalMinutes = (int)DateTime.Now.Subtract(lastSessionLaunched).TotalMinutes;
 						// This keeps the message from saying 0 minutes.
 						if (TotalMinutes == 0)
 							TotalMinutes = 1;
@@ -622,7 +622,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 					if (GlobalVariables.ScheduleBoxDisplayed == false)
 					{
 						GlobalVariables.ScheduleBoxDisplayed = true;
-						TotalMinutes = DateTime.Now.Subtract(lastMicroLaunched).Minutes;
+						TotalMinutes = (int)DateTime.Now.Subtract(lastMicroLaunched).TotalMinutes;
 						if (TotalMinutes == 0)
 							TotalMinutes = 1;
 						BeltaZaMessageBox info = new BeltaZaMessageBox(Properties.Resources.Generic_UnscheduledMicroTitle, string.Format(Properties.Resources.Generic_UnscheduledMicroDesc,TotalMinutes), BeltaZaMessageBox.Status.info, MessageBoxButtons.OKCancel);

@@ -422,7 +422,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     if (gifCurrentFrame == 0)
                     {
-                        string fileNameStripped = imgLocation;
+                        string fileNameStripped = imgLocation ?? string.Empty;
                         // Example: "C:\img\break.png" becomes "C:\img\break_anim.gif". A path with
                         // no dot just gets "_anim.gif" appended.
                         if (fileNameStripped.LastIndexOf(".") >= 0)
@@ -459,9 +459,8 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                                     picMain.Image = myImage;
 
-                                    // animationStarted is never cleared in this class, so
-                                    // ImageAnimator.Animate is registered only for the first
-                                    // animated image the form shows.
+                                    // animationStarted is cleared wherever the animation is
+                                    // stopped, so each animated image is registered once.
                                     if (!animationStarted)
                                     {
                                         ImageAnimator.Animate(picMain.Image, new EventHandler(this.UpdateFrame));
@@ -503,6 +502,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     // This is wrapped in try because picMain.Image may be null or a still image.
                     ImageAnimator.StopAnimate(picMain.Image, new EventHandler(this.UpdateFrame));
+                    animationStarted = false;
                 }
                 catch
                 {
@@ -595,7 +595,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // hovering alone does not replay a finished one.
                 if (gifCurrentFrame == 0)
                 {
-                    string fileNameStripped = imgLocation;
+                    string fileNameStripped = imgLocation ?? string.Empty;
                     if (fileNameStripped.LastIndexOf(".") >= 0)
                     {
                         fileNameStripped = fileNameStripped.Substring(0, fileNameStripped.LastIndexOf("."));
@@ -701,9 +701,9 @@ namespace BeltaZa.Client.RichClient.Reminder
                 return;
             }
 
-            // The reminder timer stops for every choice, including the placeholder, which restarts
-            // nothing.
-            parent.StopSessionReminderTimerNoUI();
+            // The reminder timer stops for every snooze choice; the placeholder leaves it running.
+            if (cmbRemindAgainIn.SelectedIndex != 0)
+                parent.StopSessionReminderTimerNoUI();
 
             // Start again on selected choice
             switch (cmbRemindAgainIn.SelectedIndex)
@@ -776,6 +776,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 while (gifCurrentFrame < gifTotalFrames - 1) { }
 
                 ImageAnimator.StopAnimate(picMain.Image, new EventHandler(this.UpdateFrame));
+                animationStarted = false;
                 animating = false;
                 string fileName = imgLocation;
 
@@ -801,7 +802,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                         myImage = Resources.Doc_Reminder_Message_last;
                     }
 
-                    picMain.Image = myImage;
+                    this.BeginInvoke((MethodInvoker)delegate { picMain.Image = myImage; });
                 }
             }
             catch(Exception)
