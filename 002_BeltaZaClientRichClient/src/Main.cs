@@ -1077,7 +1077,7 @@ namespace BeltaZa.Client.RichClient
         }
         private void Main_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Control && e.KeyData == Keys.F5)
+            if (e.Control && e.KeyCode == Keys.F5)
             {
                 e.Handled = true;
             }

@@ -190,8 +190,10 @@ namespace BeltaZa.Client.RichClient.Reminder
         {
             if (BeltaZa.Client.RichClient.Properties.Settings.Default.DebugMode)
             {
-                // Clear removes every listener, including the default one, not just the debug
-                // file.
+                // Each listener is closed, so the debug file is flushed and released. Clear then
+                // removes every listener, including the default one, not just the debug file.
+                foreach (TraceListener listener in Debug.Listeners)
+                    listener.Close();
                 Debug.Listeners.Clear();
             }
         }

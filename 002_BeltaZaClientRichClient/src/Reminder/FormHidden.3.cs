@@ -224,6 +224,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 triggerHistoryRow.Delay = trigResultDelay[actionName];
                 triggerHistoryRow.Priority = trigResultPriority[actionName];
                 triggerHistoryRow.TriggerAction = actionName;
+                triggerHistory.TriggerActionExecuted.AddTriggerActionExecutedRow(triggerHistoryRow);
 
                 switch (actionName)
                 {
@@ -1001,7 +1002,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 }
             }
 
-            GlobalVariables.LastReminderAction = GetReminderAction(false, lastTriggerAction);
+            GlobalVariables.LastReminderAction = GetReminderAction(false, lastMinBreakTriggerAction);
 
             // With auto-launch, tray icon, popup and home tab changes are skipped and the client
             // handles the micropause.

@@ -504,7 +504,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
 			// Ensures the correct page is displayed when cycling back, 
 			// go to this in both scenarios becomes its not smart enough to check all conditions.
-			if (cmdSpawnClientApplication.Length == 0 || cmdLineArgs.Contains(spawnClientMicropause) || 
+			if (cmdLineArgs.Length == 0 || cmdLineArgs.Contains(spawnClientMicropause) || 
 							cmdLineArgs.Contains("/H") || cmdLineArgs.Contains("/M"))
 			{
 				if (scheduledLaunch)
@@ -961,12 +961,12 @@ namespace BeltaZa.Client.RichClient.Reminder
 		/// <returns>The compensated DateTime</returns>
 		private DateTime FunctionRoundDateToHalfHour(DateTime dat)
 		{
-			// Minutes 0 to 30 map to :00 and 31 to 59 map to :30. For example, 10:30 gives 10:00
-			// and 10:45 gives 10:30. Seconds are dropped, and the result's Kind is Unspecified.
+			// Minutes 0 to 29 map to :00 and 30 to 59 map to :30. For example, 10:30 gives 10:30
+			// and 10:20 gives 10:00. Seconds are dropped, and the result's Kind is Unspecified.
 			DateTime returnValue = DateTime.MinValue;
 
 			// Compensate the date (such that it only checks to half hour precisions)
-			if (dat.Minute > 30)
+			if (dat.Minute >= 30)
 				returnValue = new System.DateTime(dat.Year, dat.Month, dat.Day, dat.Hour, 30, 0);
 			else
 				returnValue = new System.DateTime(dat.Year, dat.Month, dat.Day, dat.Hour, 00, 0);

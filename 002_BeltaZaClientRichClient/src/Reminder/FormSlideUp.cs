@@ -250,7 +250,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                         // first. imgLocation keeps the stripped name, so the fade-in step can
                         // rebuild "pic_anim.gif" from it. The Image passed in is disposed and not
                         // shown.
-                        picMain.Image = Image.FromFile(imgLocation.Replace("_anim", ""));
+                        picMain.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(imgLocation.Replace("_anim", ""))));
                         imgLocation = imgLocation.Replace("_anim", "");
 
                         // Ensure that anim is on memory else it may create a GDI+ error during gif messages
@@ -258,13 +258,14 @@ namespace BeltaZa.Client.RichClient.Reminder
                     }
                     else
                     {
-                        // Any exception while loading the image is swallowed, and picMain keeps
-                        // whatever it showed before.
+                        // Any exception while loading the image is swallowed, and picMain is left
+                        // empty rather than keeping the previous popup's image.
                         picMain.Image = img;
                     }
                 }
                 catch
                 {
+                    picMain.Image = null;
                 }
 
                 // Ensure we start the gif images from the start 
@@ -439,10 +440,9 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                                 if (File.Exists(fileNameStripped))
                                 {
-                                    // The stream stays open because an Image made by FromStream
-                                    // needs its stream for its whole lifetime.
-                                    FileStream fs = new FileStream(fileNameStripped, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                    myImage = Image.FromStream(fs);
+                                    // The Image is made from a memory copy, which it keeps for
+                                    // its whole lifetime, so the file is not held open.
+                                    myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
                                 }
                                 else
                                 {
@@ -610,7 +610,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                             if (File.Exists(fileNameStripped))
                             {
-                                myImage = Image.FromFile(fileNameStripped);
+                                myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
                             }
                             else
                             {
@@ -795,7 +795,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                     // Must be a gif single frame image
                     if (File.Exists(fileName))
                     {
-                        myImage = Image.FromFile(fileName);
+                        myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
                     }
                     else
                     {
@@ -825,7 +825,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                     if (File.Exists(fileName))
                     {
-                        myImage = Image.FromFile(fileName);
+                        myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
                     }
                     else
                     {
