@@ -156,6 +156,8 @@ namespace BeltaZa.Client.Tests
             Assert.Same(reloaded, DataAccess.RetrieveComputerUsage());
             Assert.Equal(new[] { unsent, reloaded }, DataAccess.ComputerUsage);
             Assert.False(DataAccess.MicropauseControl_SystemEnabled);
+            // The unsent entry would otherwise reach the stub server in a later test's upload.
+            DataAccess.ComputerUsage.Clear();
         }
 
         [Fact]
