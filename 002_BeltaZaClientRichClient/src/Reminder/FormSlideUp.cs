@@ -258,13 +258,13 @@ namespace BeltaZa.Client.RichClient.Reminder
                     }
                     else
                     {
-                        // Any exception while loading the image is swallowed, and picMain is left
-                        // empty rather than keeping the previous popup's image.
                         picMain.Image = img;
                     }
                 }
                 catch
                 {
+                    // Any exception while loading the image is swallowed, and picMain is left
+                    // empty rather than keeping the previous popup's image.
                     picMain.Image = null;
                 }
 
