@@ -35,7 +35,7 @@ namespace BeltaZa.Tests
         }
     }
 
-    /// <summary>Reaches the protected integrity text that BaseEvent.2 contributes.</summary>
+    /// <summary>Reaches the protected integrity text that BaseEvent.Integrity contributes.</summary>
     public class IntegrityEvent : BaseEvent
     {
         public string Text() { return GenerateIntegrityEventLogText(); }
