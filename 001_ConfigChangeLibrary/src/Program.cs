@@ -137,12 +137,12 @@ namespace ConfigChangeLibrary
             if (content == null || content == string.Empty || !(" " + content).Contains(" " + variableName + "="))
             {
                 var fs = File.Open(logFile, FileMode.Append, FileAccess.Write);
-                var temp = new UTF8Encoding();
+                var encoding = new UTF8Encoding();
                 // Spaces in the value become "&nbsp;" because a single space separates the pairs
                 // in the backup file, and each value must stay one token when the file is split on
                 // ' '.
                 var nameAndValuePair = variableName + "=" + value.Replace(" ", "&nbsp;") + " "; //space needed at the end to separate variables
-                fs.Write(temp.GetBytes(nameAndValuePair), 0, temp.GetByteCount(nameAndValuePair));
+                fs.Write(encoding.GetBytes(nameAndValuePair), 0, encoding.GetByteCount(nameAndValuePair));
                 fs.Flush();
                 fs.Close();
             }
