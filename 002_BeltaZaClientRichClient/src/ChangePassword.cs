@@ -357,12 +357,12 @@ namespace BeltaZa.Client.RichClient
                 else errorProvider.SetError(txtConfirmNewPassword, String.Empty);
             }
 
-            var result = false;
+            var passwordChanged = false;
 
             if (save)
             {
                 var passwordChangeResult = Services.ChangePassword(GlobalVariables.UserName, Framework.Universal.Encryption.Encryption.Encrypt(txtOldPassword.Text, "ENCRYPTION_KEY_PLACEHOLDER"), Framework.Universal.Encryption.Encryption.Encrypt(txtNewPassword.Text, "ENCRYPTION_KEY_PLACEHOLDER"));
-                // A result not listed here leaves result false. The label then shows whatever text
+                // A result not listed here leaves passwordChanged false. The label then shows whatever text
                 // it last held.
                 switch (passwordChangeResult)
                 {
@@ -380,12 +380,12 @@ namespace BeltaZa.Client.RichClient
                         break;
                     case Framework.Universal.Enums.Enums.PasswordChangeResult.Success:
                         lblResult.Visible = false;
-                        result = true;
+                        passwordChanged = true;
                         break;
                 }
             }
 
-            if (result)
+            if (passwordChanged)
             {
                 // The password is stored only after the server reports success, so a rejected
                 // change never overwrites the saved one.
