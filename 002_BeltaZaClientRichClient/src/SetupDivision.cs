@@ -228,7 +228,7 @@ namespace BeltaZa.Client.RichClient
         /// Maps each combo item index to its division identifier, since the list holds only the
         /// indented names.
         /// </summary>
-        private Dictionary<int, int> entries = new Dictionary<int, int>();
+        private Dictionary<int, int> divisionIds = new Dictionary<int, int>();
 
         /// <summary>
         /// Creates the dialog for the given divisions.
@@ -247,12 +247,12 @@ namespace BeltaZa.Client.RichClient
         /// </summary>
         private void DataBind(string[] divisions)
         {
-            foreach(string d in divisions)
+            foreach(string division in divisions)
             {
-                string[] details = d.Split('|');
+                string[] details = division.Split('|');
                 int indent = Convert.ToInt32(details[1]) - 1;
                 int index = cmbDivision.Items.Add(new string(' ', indent*2) + details[2]);
-                entries.Add(index, Convert.ToInt32(details[0]));
+                divisionIds.Add(index, Convert.ToInt32(details[0]));
             }
             // At least one division is required, because setting index 0 on an empty list throws.
             cmbDivision.SelectedIndex = 0;
@@ -324,7 +324,7 @@ namespace BeltaZa.Client.RichClient
         private void skinButtonOk1_Click(object sender, EventArgs e)
         {
             // Read before DialogResult is set, since setting it on a modal form closes the dialog.
-            selected = entries[cmbDivision.SelectedIndex];
+            selected = divisionIds[cmbDivision.SelectedIndex];
             DialogResult = DialogResult.OK;
         }
 
