@@ -251,7 +251,7 @@ namespace BeltaZa.Stubs.RichClientServer
                 var account = Authenticate(username, password);
                 var profile = store.Profiles[account.Profile];
 
-                var wrapper = new Ref.ProfileClientWrapper
+                return new Ref.ProfileClientWrapper
                 {
                     PatientId = account.Id,
                     GivenName = account.GivenName,
@@ -283,7 +283,6 @@ namespace BeltaZa.Stubs.RichClientServer
                     LiveUpdates = Messages(account, null),
                     ComputerUsage = account.ComputerUsage.ToArray()
                 };
-                return wrapper;
             }
         }
 
