@@ -79,7 +79,7 @@ namespace BeltaZa.Client.Tests
                 var form = new FormHidden(false, null);
                 try
                 {
-                    // The names the trigger timers (.6, .7) and the retry checks (.3) set.
+                    // The names the trigger timers (FormHidden.Monitoring.cs, FormHidden.Timers.cs) and the retry checks (FormHidden.TriggerActions.cs) set.
                     Assert.Equal(1, Call(form, "RetrieveReminderIdentifier", "session", Enums.TriggerAction.KeyboardActivity));
                     Assert.Equal(1, Call(form, "RetrieveReminderIdentifier", "reminder", Enums.TriggerAction.KeyboardTriggered));
                     Assert.Equal(2, Call(form, "RetrieveReminderIdentifier", "session", Enums.TriggerAction.EventTriggered));
@@ -89,7 +89,7 @@ namespace BeltaZa.Client.Tests
                     Assert.Equal(5, Call(form, "RetrieveReminderIdentifier", "session", Enums.TriggerAction.AtAPeriodicInterval));
                     Assert.Equal(6, Call(form, "RetrieveReminderIdentifier", "micropause", Enums.TriggerAction.KeyboardActivity));
                     Assert.Equal(7, Call(form, "RetrieveReminderIdentifier", "micropause", Enums.TriggerAction.AtAPeriodicInterval));
-                    // The demonstration menu's names (.9) reach the same reminders.
+                    // The demonstration menu's names (FormHidden.MenuHandlers.cs) reach the same reminders.
                     Assert.Equal(1, Call(form, "RetrieveReminderIdentifier", "session", Enums.TriggerAction.ActiveKeyboard));
                     Assert.Equal(3, Call(form, "RetrieveReminderIdentifier", "session", Enums.TriggerAction.ScheduledTimes));
                     Assert.Equal(4, Call(form, "RetrieveReminderIdentifier", "session", Enums.TriggerAction.ContinuousActivity));
