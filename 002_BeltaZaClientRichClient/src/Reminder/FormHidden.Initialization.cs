@@ -123,8 +123,8 @@ namespace BeltaZa.Client.RichClient.Reminder
         /// Constructor
         /// </summary>
         /// <param name="startupLaunch"></param>
-        /// <param name="sp"></param>
-        public FormHidden(bool startupLaunch, Splash sp)
+        /// <param name="splash"></param>
+        public FormHidden(bool startupLaunch, Splash splash)
         {
             InitializeComponent();
 
@@ -159,7 +159,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             // Other parts of the program reach this form through GlobalVariables.ReminderForm.
             GlobalVariables.ReminderForm = this;
 
-            this.splashScreen = sp;
+            this.splashScreen = splash;
         }
 
         //
@@ -266,8 +266,8 @@ namespace BeltaZa.Client.RichClient.Reminder
             if (!BeltaZa.Client.RichClient.Properties.Settings.Default.Program_Launched)
             {
                 // Show quick start dialogue box, open browser on video link if clicked
-                BeltaZaMessageBox sc = new BeltaZaMessageBox(string.Empty, RichClient.Properties.Resources.FormHidden_QuickStartGuide, BeltaZaMessageBox.Status.info, MessageBoxButtons.YesNo);
-                if (sc.ShowDialog() == DialogResult.Yes)
+                BeltaZaMessageBox quickStartBox = new BeltaZaMessageBox(string.Empty, RichClient.Properties.Resources.FormHidden_QuickStartGuide, BeltaZaMessageBox.Status.info, MessageBoxButtons.YesNo);
+                if (quickStartBox.ShowDialog() == DialogResult.Yes)
                 {
                     // Process.Start with a URL opens it in the default browser.
                     System.Diagnostics.Process.Start(BeltaZa.Client.RichClient.Properties.Settings.Default.Web_Video_Url);
@@ -296,16 +296,16 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // without a status code is shown.
                 System.Net.HttpWebResponse response = we.Response as System.Net.HttpWebResponse;
                 string errorMessage = (response != null) ? string.Format(RichClient.Properties.Resources.Setup_ServerConnectionError, response.StatusCode, response.StatusDescription) : RichClient.Properties.Resources.Setup_ServerConnectionErrorNoCode;
-                BeltaZaMessageBox dam = new BeltaZaMessageBox(string.Empty, errorMessage, BeltaZaMessageBox.Status.error, MessageBoxButtons.OK);
-                dam.ShowDialog();
+                BeltaZaMessageBox errorBox = new BeltaZaMessageBox(string.Empty, errorMessage, BeltaZaMessageBox.Status.error, MessageBoxButtons.OK);
+                errorBox.ShowDialog();
 
                 // Exit application
                 System.Windows.Forms.Application.Exit();
             }
             catch
             {
-                BeltaZaMessageBox dam = new BeltaZaMessageBox(string.Empty, RichClient.Properties.Resources.Setup_ServerConnectionErrorNoCode, BeltaZaMessageBox.Status.error, MessageBoxButtons.OK);
-                dam.ShowDialog();
+                BeltaZaMessageBox errorBox = new BeltaZaMessageBox(string.Empty, RichClient.Properties.Resources.Setup_ServerConnectionErrorNoCode, BeltaZaMessageBox.Status.error, MessageBoxButtons.OK);
+                errorBox.ShowDialog();
 
                 // Exit application
                 System.Windows.Forms.Application.Exit();
