@@ -361,8 +361,7 @@ namespace BeltaZa.Client.RichClient.Reminder
         private void FormHidden_LoadReadyLaunch(object sender, System.EventArgs e) 
         {
             // The timer is stopped on its first tick so the client launches only once.
-            Timer t = (Timer)sender;
-            t.Stop();
+            ((Timer)sender).Stop();
 
             // Launch browser real
             this.SpawnClientApplication(string.Empty);            
