@@ -261,22 +261,22 @@ namespace BeltaZa.Client.RichClient.Reminder
                 return true;
             }
 
-            IntPtr fiH = GetForegroundWindow();
-            uint fiProcID;
-            GetWindowThreadProcessId(fiH, out fiProcID);
-            Process fiP = Process.GetProcessById((int)fiProcID);
+            IntPtr foregroundWindow = GetForegroundWindow();
+            uint foregroundProcessId;
+            GetWindowThreadProcessId(foregroundWindow, out foregroundProcessId);
+            Process foregroundProcess = Process.GetProcessById((int)foregroundProcessId);
 
-            if (fiP == null)
+            if (foregroundProcess == null)
             {
                 return true;
             }
             string[] prohibitedApps = DataAccess.System_ProhibitedApplications.ToLower().Split(new char[] { '|' });
-            foreach (string p in prohibitedApps)
+            foreach (string prohibitedApp in prohibitedApps)
             {
                 // Matching is exact after lowercasing both sides. Entries must be process names
                 // without ".exe", since ProcessName excludes the extension, and spaces around
                 // entries are not trimmed.
-                if (p == fiP.ProcessName.ToLower())
+                if (prohibitedApp == foregroundProcess.ProcessName.ToLower())
                 {
                     return false;
                 }
