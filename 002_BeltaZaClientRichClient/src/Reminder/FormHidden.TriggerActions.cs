@@ -367,13 +367,13 @@ namespace BeltaZa.Client.RichClient.Reminder
                 List<int> triggerHistoryKeys = new List<int>();
                 // Ids are collected first and removed in a second loop. Removing rows while
                 // enumerating Rows would throw because the collection changed.
-                foreach (TriggerActionExecutedRow tae in triggerHistory.TriggerActionExecuted.Rows)
+                foreach (TriggerActionExecutedRow executedRow in triggerHistory.TriggerActionExecuted.Rows)
                 {
                     // A row expires Delay minutes after DateExecuted. Only expired rows are
                     // removed, so unexpired rows keep taking part in collision avoidance below.
-                    if (System.DateTime.Now > tae.DateExecuted.AddMinutes(tae.Delay))
+                    if (System.DateTime.Now > executedRow.DateExecuted.AddMinutes(executedRow.Delay))
                     {
-                        triggerHistoryKeys.Add(tae.Id);
+                        triggerHistoryKeys.Add(executedRow.Id);
                     }
                 }
 
@@ -398,16 +398,16 @@ namespace BeltaZa.Client.RichClient.Reminder
                     // Lower numbers win. Any unexpired row whose priority is less than or equal to
                     // this action's priority blocks it. A Priority 0 row therefore blocks every
                     // action that has a non-negative priority.
-                    TriggerActionExecutedRow[] tre = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority<=" + trigResultPriority[actionName]);
+                    TriggerActionExecutedRow[] blockingRows = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority<=" + trigResultPriority[actionName]);
 
-                    if (tre.Length == 0)
+                    if (blockingRows.Length == 0)
                     {
                         allowTriggerAction = true; //No collision (higher priority actions, results executed)
                     }
                     else
                     {
                         Trace("ExecuteTriggerAction - Collision Avoidance - " + actionName);
-                        Trace("ExecuteTriggerAction - Collision Avoidance - " + tre[0].TriggerAction + ", " + tre[0].DateExecuted + ", " + tre[0].Priority);
+                        Trace("ExecuteTriggerAction - Collision Avoidance - " + blockingRows[0].TriggerAction + ", " + blockingRows[0].DateExecuted + ", " + blockingRows[0].Priority);
                     }
 
                     if (actionName == "micropause")
@@ -455,8 +455,8 @@ namespace BeltaZa.Client.RichClient.Reminder
                             case "reminder":
                                 // Reminders skip priority collision, so this check is what keeps
                                 // the history to at most one 'reminder' row.
-                                TriggerActionExecutedRow[] reminder = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("TriggerAction='reminder'");
-                                if (reminder.Length == 0)
+                                TriggerActionExecutedRow[] reminderRows = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("TriggerAction='reminder'");
+                                if (reminderRows.Length == 0)
                                 {
                                     triggerHistory.TriggerActionExecuted.AddTriggerActionExecutedRow(triggerHistoryRow);
                                 }
@@ -869,8 +869,8 @@ namespace BeltaZa.Client.RichClient.Reminder
             // the timer.
             if (!sessionCollisionCheck)
             {
-                TriggerActionExecutedRow[] tre = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority=0");
-                if (tre.Length == 0)
+                TriggerActionExecutedRow[] reminderRows = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority=0");
+                if (reminderRows.Length == 0)
                 {
                     TriggerActionExecutedRow triggerHistoryRow = triggerHistory.TriggerActionExecuted.NewTriggerActionExecutedRow();
                     triggerHistoryRow.DateExecuted = System.DateTime.Now;
@@ -935,16 +935,16 @@ namespace BeltaZa.Client.RichClient.Reminder
 
             if (!sessionCollisionCheck)
             {
-                TriggerActionExecutedRow[] tre = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority=" + trigResultPriority["session"]);
-                if (tre.Length > 0)
+                TriggerActionExecutedRow[] sessionRows = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority=" + trigResultPriority["session"]);
+                if (sessionRows.Length > 0)
                 {
                     // Moving the session row's DateExecuted to now restarts its Delay window.
                     // Lower-priority actions stay blocked while reminders keep coming.
-                    tre[0].DateExecuted = DateTime.Now;
+                    sessionRows[0].DateExecuted = DateTime.Now;
                 }
 
-                TriggerActionExecutedRow[] trm = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority=0");
-                if (trm.Length == 0)
+                TriggerActionExecutedRow[] reminderRows = (TriggerActionExecutedRow[])triggerHistory.TriggerActionExecuted.Select("Priority=0");
+                if (reminderRows.Length == 0)
                 {
                     TriggerActionExecutedRow triggerHistoryRow = triggerHistory.TriggerActionExecuted.NewTriggerActionExecutedRow();
                     triggerHistoryRow.DateExecuted = System.DateTime.Now;
