@@ -67,27 +67,27 @@ namespace BeltaZa.Client.RichClient.Reminder
 
             if (!string.IsNullOrEmpty(Properties.Settings.Default.CachedUsage))
             {
-                string[] cu = Properties.Settings.Default.CachedUsage.Split(new char[] { '|' });
+                string[] cachedEntries = Properties.Settings.Default.CachedUsage.Split(new char[] { '|' });
 
                 List<string> cacheSaveFail = new List<string>();
                 ComputerUsageWrapper newCU;
-                foreach(string s in cu)
+                foreach(string entry in cachedEntries)
                 {
                     newCU = new ComputerUsageWrapper();
                     newCU.IsNew = true;
                     newCU.PatientId = DataAccess.PatientId;
-                    string[] ss = s.Split(new char[] { '#' });
-                    newCU.KeyUsage = Convert.ToInt32(ss[0]);
-                    newCU.MouseUsage = Convert.ToInt32(ss[1]);
-                    newCU.KeyUsageErrors = Convert.ToInt32(ss[2]);
-                    newCU.MouseUsageEvents = Convert.ToInt32(ss[3]);
+                    string[] fields = entry.Split(new char[] { '#' });
+                    newCU.KeyUsage = Convert.ToInt32(fields[0]);
+                    newCU.MouseUsage = Convert.ToInt32(fields[1]);
+                    newCU.KeyUsageErrors = Convert.ToInt32(fields[2]);
+                    newCU.MouseUsageEvents = Convert.ToInt32(fields[3]);
                     // Each cached entry holds at least seven '#'-separated fields: key, mouse, key
                     // errors, mouse events, activity periods, start, end. Field 4 counts periods,
                     // not minutes: if continuousActivityLength were 5, a value of 3 would become
                     // 15 minutes after SqlDateTime.MinValue.
-                    newCU.ComputerUsage = SqlDateTime.MinValue.Value.AddMinutes(Convert.ToInt32(ss[4]) * this.continuousActivityLength);
-                    newCU.StartDate = DateTime.Parse(ss[5]);
-                    newCU.EndDate = DateTime.Parse(ss[6]);
+                    newCU.ComputerUsage = SqlDateTime.MinValue.Value.AddMinutes(Convert.ToInt32(fields[4]) * this.continuousActivityLength);
+                    newCU.StartDate = DateTime.Parse(fields[5]);
+                    newCU.EndDate = DateTime.Parse(fields[6]);
 
                     try
                     {
@@ -97,7 +97,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                     {
                         // Only entries that failed to upload are written back. Entries that
                         // succeeded are dropped from the persisted cache.
-                        cacheSaveFail.Add(s);
+                        cacheSaveFail.Add(entry);
                     }
                 }
 
