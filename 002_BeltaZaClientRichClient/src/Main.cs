@@ -156,10 +156,10 @@ namespace BeltaZa.Client.RichClient
                     webBrowser.Document.OpenNew(true);
                     webBrowser.Document.Write("<html><head></head><body><div style='width:250px;height:160px;position:absolute;top:50%;margin-top:-120px;left:50%;margin-left:-125px;z-index:1000;text-align:center;'><p style='font-size:11px;font-family:Tahoma;'>Unable to access BeltaZa, please verify you are connected to the internet. BeltaZa will try again shortly.</p></div></body></html>");
                     loadMessage = false;
-                    Timer t = new Timer();
-                    t.Interval = 10000;
-                    t.Tick += new EventHandler(webBrowser_DocumentCompletedReload);
-                    t.Start();
+                    Timer reloadTimer = new Timer();
+                    reloadTimer.Interval = 10000;
+                    reloadTimer.Tick += new EventHandler(webBrowser_DocumentCompletedReload);
+                    reloadTimer.Start();
                     return;
                 }
                 GlobalVariables.ReminderForm.Trace("Document Load Retry - Gave up at " + DateTime.Now);
@@ -374,11 +374,11 @@ namespace BeltaZa.Client.RichClient
                     return;
                 }
                 // On Retry the same URL is requested again 500 ms later through a one-shot timer.
-                Timer t = new Timer();
-                t.Interval = 500;
-                t.Tick += new EventHandler(sessionBrowser_DocumentCompletedReload);
+                Timer retryTimer = new Timer();
+                retryTimer.Interval = 500;
+                retryTimer.Tick += new EventHandler(sessionBrowser_DocumentCompletedReload);
                 GlobalVariables.ErrorBoxDisplayed = false;
-                t.Start();
+                retryTimer.Start();
                 return;
             }
             ((WebBrowser)sender).Visible = true;
