@@ -785,10 +785,10 @@ namespace BeltaZa.Client.RichClient
                     if (webBrowserCheck.Document != null)
                     {
                         string notifications = string.Empty;
-                        object ooNotifications = webBrowserCheck.Document.InvokeScript("webRichClientRetrieveNotifications");
-                        if (ooNotifications != null)
+                        object scriptResult = webBrowserCheck.Document.InvokeScript("webRichClientRetrieveNotifications");
+                        if (scriptResult != null)
                         {
-                            notifications = ooNotifications.ToString();
+                            notifications = scriptResult.ToString();
                         }
                         if (notifications == string.Empty)
                         {
