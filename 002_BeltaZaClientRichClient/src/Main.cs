@@ -794,8 +794,7 @@ namespace BeltaZa.Client.RichClient
                         {
                             return null;
                         }
-                        List<string> notfications = new List<string>(notifications.Split('|'));
-                        return notfications;
+                        return new List<string>(notifications.Split('|'));
                     }
                     return null;
                 }
