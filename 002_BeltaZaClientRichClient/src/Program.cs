@@ -59,8 +59,8 @@ namespace BeltaZa.Client.RichClient
 			{
 				// This thread is a foreground thread, so the process stays alive until StartSilent
 				// returns, even if the UI has already closed.
-				var t = new Thread(StartSilent);
-				t.Start();
+				var updaterThread = new Thread(StartSilent);
+				updaterThread.Start();
 			}
 
 
@@ -436,13 +436,13 @@ namespace BeltaZa.Client.RichClient
 			Thread.Sleep(10 * 1000);
 
 			string path = "";
-			ProcessModule pm = Process.GetCurrentProcess().MainModule;
+			ProcessModule mainModule = Process.GetCurrentProcess().MainModule;
 			// The directory of this executable is used. Without a backslash the path stays empty,
 			// and updater.exe is looked up at the root of the current drive.
-			int idx = pm.FileName.LastIndexOf('\\');
+			int idx = mainModule.FileName.LastIndexOf('\\');
 			if (idx > 0)
 			{
-				path = pm.FileName.Substring(0, idx);
+				path = mainModule.FileName.Substring(0, idx);
 			}
 			path += "\\updater.exe";
 			// A missing updater is ignored without notice.
