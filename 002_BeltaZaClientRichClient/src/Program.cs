@@ -32,8 +32,8 @@ namespace BeltaZa.Client.RichClient
 			string processName = currentProcess.ProcessName;
 			// The result includes this process, so a count above one means another copy with the
 			// same name is running. A retry passes this check because it is the same process.
-			Process[] otherProcessesNamedIdentical = Process.GetProcessesByName(processName);
-			if (otherProcessesNamedIdentical.Length > 1)
+			Process[] processesNamedIdentical = Process.GetProcessesByName(processName);
+			if (processesNamedIdentical.Length > 1)
 			{
 				Application.ExitThread();
 				return;
