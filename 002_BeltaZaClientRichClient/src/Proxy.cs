@@ -12,7 +12,6 @@ namespace BeltaZa.Client.RichClient
 	{
 		private static bool SetDefaultWebProxyCredentials(SoapHttpClientProtocol ws, IWebProxy proxyObject)
 		{
-			bool result = false;
 			if (proxyObject == null) 
 			{
 				return false;
@@ -20,8 +19,7 @@ namespace BeltaZa.Client.RichClient
 			ws.Proxy = proxyObject;
 			ws.PreAuthenticate = true;
 			ws.AllowAutoRedirect = true;
-			result = true;
-			return result;
+			return true;
 		}
 
 		private static IWebProxy CreateWebProxyWithCredentials(string sUrl, string ProxyUserName, string ProxyUserPassword, string ProxyUserDomain)
