@@ -23,9 +23,9 @@ namespace BeltaZa.Client.RichClient
            get { return files; }
        }
 
-       public FileDownloader(System.Collections.Generic.List<FileDownload> download)
+       public FileDownloader(System.Collections.Generic.List<FileDownload> downloads)
        {
-           files = download;
+           files = downloads;
        }
 
        public void DownloadAll()
@@ -49,13 +49,13 @@ namespace BeltaZa.Client.RichClient
        {
            
            System.IO.Stream responseStream = null;
-           System.IO.MemoryStream _tempStream = null;
+           System.IO.MemoryStream downloadedStream = null;
            try {
                System.Net.WebRequest request = System.Net.WebRequest.Create(file.Url);
                System.Net.WebResponse response = request.GetResponse();
 
                responseStream = response.GetResponseStream();
-               _tempStream = new System.IO.MemoryStream();
+               downloadedStream = new System.IO.MemoryStream();
 
                int chunk_size = 256;
                byte[] chunk = new byte[chunk_size];
@@ -63,7 +63,7 @@ namespace BeltaZa.Client.RichClient
 
                while (bytesRead > 0)
                {
-                   _tempStream.Write(chunk, 0, bytesRead);
+                   downloadedStream.Write(chunk, 0, bytesRead);
                    bytesRead = responseStream.Read(chunk, 0, chunk_size);
                }
            
@@ -75,24 +75,24 @@ namespace BeltaZa.Client.RichClient
 
                System.IO.FileStream outputStream = null;
                try {
-                   System.IO.FileInfo dirReal = new System.IO.FileInfo(file.Path);
-                   if (!System.IO.Directory.Exists(dirReal.DirectoryName))
+                   System.IO.FileInfo targetFile = new System.IO.FileInfo(file.Path);
+                   if (!System.IO.Directory.Exists(targetFile.DirectoryName))
                    {
-                       System.IO.Directory.CreateDirectory(dirReal.DirectoryName);
+                       System.IO.Directory.CreateDirectory(targetFile.DirectoryName);
                    }
                    // Create overwrites an existing file. FileShare.Read lets others read it during
                    // the write.
                    outputStream = new System.IO.FileStream(file.Path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
                    // GetBuffer returns the whole internal buffer, which can be longer than the
                    // data. Position equals the bytes written, so only that many are saved.
-                   outputStream.Write(_tempStream.GetBuffer(), 0, System.Convert.ToInt32(_tempStream.Position));
+                   outputStream.Write(downloadedStream.GetBuffer(), 0, System.Convert.ToInt32(downloadedStream.Position));
                    outputStream.Close();
                    outputStream.Dispose();
                    outputStream = null;
 
-                   _tempStream.Close();
-                   _tempStream.Dispose();
-                   _tempStream = null;
+                   downloadedStream.Close();
+                   downloadedStream.Dispose();
+                   downloadedStream = null;
                    file.Complete = true;
                }
                catch
@@ -106,7 +106,7 @@ namespace BeltaZa.Client.RichClient
                    // instead.
                    if (!file.MustSave)
                    {
-                       file.Stream = _tempStream;
+                       file.Stream = downloadedStream;
                        file.Complete = true;
                    }
                }      
