@@ -694,7 +694,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
         private void cmbRemindAgainIn_SelectedIndexChanged(object sender, EventArgs e)
         {
-            bool closeForm = false;
+            bool keepFormOpen = false;
 
             if (noRemindUpdate)
             {
@@ -708,10 +708,9 @@ namespace BeltaZa.Client.RichClient.Reminder
             // Start again on selected choice
             switch (cmbRemindAgainIn.SelectedIndex)
             {
-                // Here closeForm set to true means the popup stays visible; only a snooze choice
-                // hides it.
+                // Only a snooze choice hides the popup.
                 case 0: 
-                    closeForm = true;
+                    keepFormOpen = true;
                     // No snooze period selected so keep the form open
                     break;
 
@@ -750,7 +749,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                     break;
             }
 
-            if (closeForm == false)
+            if (keepFormOpen == false)
             {
                 HideSlideUp();
             }
