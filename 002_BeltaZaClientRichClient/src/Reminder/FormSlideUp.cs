@@ -436,28 +436,28 @@ namespace BeltaZa.Client.RichClient.Reminder
                         {
                             if (File.Exists(fileNameStripped) || (triggerActionStore == ""))
                             {
-                                Image myImage = null;
+                                Image animatedImage = null;
 
                                 if (File.Exists(fileNameStripped))
                                 {
                                     // The Image is made from a memory copy, which it keeps for
                                     // its whole lifetime, so the file is not held open.
-                                    myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
+                                    animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
                                 }
                                 else
                                 {
-                                    myImage = Resources.Doc_Reminder_Message_anim;
+                                    animatedImage = Resources.Doc_Reminder_Message_anim;
                                 }
 
                                 // GifThread derives the "_last.gif" name from this path by cutting
                                 // at its last "_".
                                 imgLocation = fileNameStripped;
 
-                                if (ImageAnimator.CanAnimate(myImage))
+                                if (ImageAnimator.CanAnimate(animatedImage))
                                 {
-                                    gifTotalFrames = myImage.GetFrameCount(new FrameDimension(myImage.FrameDimensionsList[0]));
+                                    gifTotalFrames = animatedImage.GetFrameCount(new FrameDimension(animatedImage.FrameDimensionsList[0]));
 
-                                    picMain.Image = myImage;
+                                    picMain.Image = animatedImage;
 
                                     // animationStarted is cleared wherever the animation is
                                     // stopped, so each animated image is registered once.
@@ -606,24 +606,24 @@ namespace BeltaZa.Client.RichClient.Reminder
                     {
                         if (File.Exists(fileNameStripped) || (triggerActionStore == ""))
                         {
-                            Image myImage = null;
+                            Image animatedImage = null;
 
                             if (File.Exists(fileNameStripped))
                             {
-                                myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
+                                animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
                             }
                             else
                             {
-                                myImage = Resources.Doc_Reminder_Message_anim;
+                                animatedImage = Resources.Doc_Reminder_Message_anim;
                             }
 
                             imgLocation = fileNameStripped;
 
-                            if (ImageAnimator.CanAnimate(myImage))
+                            if (ImageAnimator.CanAnimate(animatedImage))
                             {
-                                gifTotalFrames = myImage.GetFrameCount(new FrameDimension(myImage.FrameDimensionsList[0]));
+                                gifTotalFrames = animatedImage.GetFrameCount(new FrameDimension(animatedImage.FrameDimensionsList[0]));
 
-                                picMain.Image = myImage;
+                                picMain.Image = animatedImage;
 
                                 if (!animationStarted)
                                 {
@@ -789,19 +789,19 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // Update image
                 if (File.Exists(fileName) || (triggerActionStore == ""))
                 {
-                    Image myImage = null;
+                    Image lastFrameImage = null;
 
                     // Must be a gif single frame image
                     if (File.Exists(fileName))
                     {
-                        myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
+                        lastFrameImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
                     }
                     else
                     {
-                        myImage = Resources.Doc_Reminder_Message_last;
+                        lastFrameImage = Resources.Doc_Reminder_Message_last;
                     }
 
-                    this.BeginInvoke((MethodInvoker)delegate { picMain.Image = myImage; });
+                    this.BeginInvoke((MethodInvoker)delegate { picMain.Image = lastFrameImage; });
                 }
             }
             catch(Exception)
@@ -820,20 +820,20 @@ namespace BeltaZa.Client.RichClient.Reminder
                     gifCurrentFrame = 0;
                     string fileName = imgLocation;
 
-                    Image myImage = null;
+                    Image animatedImage = null;
 
                     if (File.Exists(fileName))
                     {
-                        myImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
+                        animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
                     }
                     else
                     {
-                        myImage = Resources.Doc_Reminder_Message_anim;
+                        animatedImage = Resources.Doc_Reminder_Message_anim;
                     }
 
-                    if (ImageAnimator.CanAnimate(myImage))
+                    if (ImageAnimator.CanAnimate(animatedImage))
                     {
-                        picMain.Image = myImage;
+                        picMain.Image = animatedImage;
 
                         if (!animationStarted)
                         {
