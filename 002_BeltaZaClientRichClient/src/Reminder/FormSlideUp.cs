@@ -423,26 +423,26 @@ namespace BeltaZa.Client.RichClient.Reminder
                 {
                     if (gifCurrentFrame == 0)
                     {
-                        string fileNameStripped = imgLocation ?? string.Empty;
+                        string animFileName = imgLocation ?? string.Empty;
                         // Example: "C:\img\break.png" becomes "C:\img\break_anim.gif". A path with
                         // no dot just gets "_anim.gif" appended.
-                        if (fileNameStripped.LastIndexOf(".") >= 0)
+                        if (animFileName.LastIndexOf(".") >= 0)
                         {
-                            fileNameStripped = fileNameStripped.Substring(0, fileNameStripped.LastIndexOf("."));
+                            animFileName = animFileName.Substring(0, animFileName.LastIndexOf("."));
                         }
-                        fileNameStripped += "_anim.gif";
+                        animFileName += "_anim.gif";
 
                         try
                         {
-                            if (File.Exists(fileNameStripped) || (triggerActionStore == ""))
+                            if (File.Exists(animFileName) || (triggerActionStore == ""))
                             {
                                 Image animatedImage = null;
 
-                                if (File.Exists(fileNameStripped))
+                                if (File.Exists(animFileName))
                                 {
                                     // The Image is made from a memory copy, which it keeps for
                                     // its whole lifetime, so the file is not held open.
-                                    animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
+                                    animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(animFileName)));
                                 }
                                 else
                                 {
@@ -451,7 +451,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                                 // GifThread derives the "_last.gif" name from this path by cutting
                                 // at its last "_".
-                                imgLocation = fileNameStripped;
+                                imgLocation = animFileName;
 
                                 if (ImageAnimator.CanAnimate(animatedImage))
                                 {
@@ -595,29 +595,29 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // hovering alone does not replay a finished one.
                 if (gifCurrentFrame == 0)
                 {
-                    string fileNameStripped = imgLocation ?? string.Empty;
-                    if (fileNameStripped.LastIndexOf(".") >= 0)
+                    string animFileName = imgLocation ?? string.Empty;
+                    if (animFileName.LastIndexOf(".") >= 0)
                     {
-                        fileNameStripped = fileNameStripped.Substring(0, fileNameStripped.LastIndexOf("."));
+                        animFileName = animFileName.Substring(0, animFileName.LastIndexOf("."));
                     }
-                    fileNameStripped += "_anim.gif";
+                    animFileName += "_anim.gif";
 
                     try
                     {
-                        if (File.Exists(fileNameStripped) || (triggerActionStore == ""))
+                        if (File.Exists(animFileName) || (triggerActionStore == ""))
                         {
                             Image animatedImage = null;
 
-                            if (File.Exists(fileNameStripped))
+                            if (File.Exists(animFileName))
                             {
-                                animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileNameStripped)));
+                                animatedImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(animFileName)));
                             }
                             else
                             {
                                 animatedImage = Resources.Doc_Reminder_Message_anim;
                             }
 
-                            imgLocation = fileNameStripped;
+                            imgLocation = animFileName;
 
                             if (ImageAnimator.CanAnimate(animatedImage))
                             {
