@@ -14,13 +14,13 @@ namespace BeltaZa.Client.RichClient.Reminder
 	/// </summary>
 	public partial class FormSlideUp : Form
     {
+        private FormHidden parent;
+        private EventHandler startHandler;
         /// <summary>
         /// Set only after the popup has fully appeared or the mouse has entered it.
         /// SlideUpAnimateDownStart does nothing while this is false, so the fade-out cannot be
         /// started twice.
         /// </summary>
-        private FormHidden parent;
-        private EventHandler startHandler;
         private bool open = false;
         private int slideUpX;
         private int slideUpY;
@@ -278,13 +278,13 @@ namespace BeltaZa.Client.RichClient.Reminder
                     lblSecondary.Visible = true;
                     lblSecondary.BringToFront();
                     mainLabelTitle.Visible = false;
-                    // With no secondary line, the title gets 34 px of height and uses the space
-                    // lblSecondary would take.
                     this.mainTitle.Size = new System.Drawing.Size(360, 16);
                 }
                 else
                 {
                     lblSecondary.Visible = false;
+                    // With no secondary line, the title gets 34 px of height and uses the space
+                    // lblSecondary would take.
                     this.mainTitle.Size = new System.Drawing.Size(360, 34);
                 }
                 toolTip.RemoveAll();
