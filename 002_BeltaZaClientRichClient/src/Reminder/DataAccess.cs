@@ -666,9 +666,9 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 bool idExists = false;
 
-                foreach (LiveUpdateWrapper w in LiveUpdates)
+                foreach (LiveUpdateWrapper existing in LiveUpdates)
                 {
-                    if (w.ID == liveUpdate.ID)
+                    if (existing.ID == liveUpdate.ID)
                     {
                         idExists = true;
                         break;
@@ -800,24 +800,24 @@ namespace BeltaZa.Client.RichClient.Reminder
 
         public static ReminderWrapper[] RetrieveReminders(Enums.ReminderAction reminderAction, int fun)
         {
-            List<ReminderWrapper> lst = new List<ReminderWrapper>();
+            List<ReminderWrapper> matching = new List<ReminderWrapper>();
 
             // Only reminders matching both the given fun value and the action's integer value are
             // kept.
             foreach (ReminderWrapper reminderWrapper in reminders.Values)
                 if (reminderWrapper.Fun == fun && reminderWrapper.ReminderType == (int)reminderAction)
-                    lst.Add(reminderWrapper);
+                    matching.Add(reminderWrapper);
 
             // Sorts by UrgencyLevel, highest first: urgencies 1, 3, 2 come out as 3, 2, 1.
             // List.Sort is not stable, so reminders with equal urgency can come out in any order.
-            lst.Sort(
+            matching.Sort(
                 delegate(ReminderWrapper x, ReminderWrapper y)
                 {
                     return -x.UrgencyLevel.CompareTo(y.UrgencyLevel);
                 }
             );
 
-            return lst.ToArray();
+            return matching.ToArray();
         }
     }
 }
