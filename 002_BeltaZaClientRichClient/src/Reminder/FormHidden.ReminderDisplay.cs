@@ -442,14 +442,14 @@ namespace BeltaZa.Client.RichClient.Reminder
             // time is set in seconds and stored in milliseconds, for example 8 becomes 8000.
             if (slideBullet == null)
             {
-                slideBullet = new BulletBreak(((int)DataAccess.BulletNotification__DisplayTime) * 1000);
+                slideBullet = new BulletBreak(DataAccess.BulletNotification__DisplayTime * 1000);
                 slideBullet.ParentHidden = this;
             }
             else
             {
-                if (slideBullet.DisplayTime != ((int)DataAccess.BulletNotification__DisplayTime) * 1000)
+                if (slideBullet.DisplayTime != DataAccess.BulletNotification__DisplayTime * 1000)
                 {
-                    slideBullet = new BulletBreak(((int)DataAccess.BulletNotification__DisplayTime) * 1000);
+                    slideBullet = new BulletBreak(DataAccess.BulletNotification__DisplayTime * 1000);
                     slideBullet.ParentHidden = this;
                 }
             }
