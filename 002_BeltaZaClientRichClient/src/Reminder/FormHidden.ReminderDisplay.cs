@@ -1040,22 +1040,22 @@ namespace BeltaZa.Client.RichClient.Reminder
                     // lastMessages.
                     imgImage = Resources.Doc_Reminder_Message;
 
-                    BeltaZa.Client.RichClient.RichClientRef.LiveUpdateWrapper FirstMessage = null;
+                    BeltaZa.Client.RichClient.RichClientRef.LiveUpdateWrapper newestMessage = null;
                     // Starting from MinValue lets any real date win. When two dates tie, the first
                     // one seen is kept.
-                    DateTime FirstDateCreated = DateTime.MinValue;
+                    DateTime newestDateCreated = DateTime.MinValue;
 
                     foreach (BeltaZa.Client.RichClient.RichClientRef.LiveUpdateWrapper message in DataAccess.LiveUpdates)
                     {
-                        if (message.DateCreated > FirstDateCreated)
+                        if (message.DateCreated > newestDateCreated)
                         {
-                            FirstDateCreated = message.DateCreated;
-                            FirstMessage = message;
+                            newestDateCreated = message.DateCreated;
+                            newestMessage = message;
                         }
                     }
-                    text = FunctionHTMLStripTags(FirstMessage.BodyConcise);
-                    terText = FirstMessage.Title;
-                    title = string.Format(Properties.Resources.FormSlideUp_MessagesReceivedTitle, lastMessages.Length.ToString(), FirstMessage.DateCreated.ToString("hh:mm tt, dd-MMM-yy"));
+                    text = FunctionHTMLStripTags(newestMessage.BodyConcise);
+                    terText = newestMessage.Title;
+                    title = string.Format(Properties.Resources.FormSlideUp_MessagesReceivedTitle, lastMessages.Length.ToString(), newestMessage.DateCreated.ToString("hh:mm tt, dd-MMM-yy"));
                 }
             }
             else
