@@ -139,31 +139,23 @@ namespace BeltaZa.Client.RichClient.Reminder
                 switch (action)
                 {
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Keys: //Keys
-                        ulong currentKeyRound;
-                        currentKeyRound = this.keyCountReminder;
                         returnValue = string.Format(Properties.Resources.FormSlideUp_Keys_Overdue,
-                            (FunctionRound(currentKeyRound, -2)).ToString("n0"));
+                            (FunctionRound(this.keyCountReminder, -2)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.Mouse: //Mouse
-                        ulong currentMouseRound;
-                        currentMouseRound = this.mouseCountReminder;
                         returnValue = string.Format(Properties.Resources.FormSlideUp_Mouse_Overdue,
-                                                    (FunctionRound(currentMouseRound, -3)).ToString("n0"));
+                                                    (FunctionRound(this.mouseCountReminder, -3)).ToString("n0"));
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.KeyOrMouse: //Key or Mouse
-                        ulong currentKeyMouseRound;
-                        currentKeyMouseRound = 0;
                         if (this.MouseOrKeyKeyMode)
                         {
-                            currentKeyMouseRound = this.keyCountReminder;
                             returnValue = string.Format(Properties.Resources.FormSlideUp_Keys_Overdue,
-                                                        (FunctionRound(currentKeyMouseRound, -2)).ToString("n0"));
+                                                        (FunctionRound(this.keyCountReminder, -2)).ToString("n0"));
                         }
                         else
                         {
-                            currentKeyMouseRound = this.mouseCountReminder;
                             returnValue = string.Format(Properties.Resources.FormSlideUp_Mouse_Overdue,
-                                                        (FunctionRound(currentKeyMouseRound, -3)).ToString("n0"));
+                                                        (FunctionRound(this.mouseCountReminder, -3)).ToString("n0"));
                         }
                         break;
                     case BeltaZa.Framework.Universal.Enums.Enums.TriggerAction.KeyAndMouse: //Key and Mouse
