@@ -532,8 +532,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 else
                 {
                     Random rndNum = new Random();
-                    int num = rndNum.Next(0, candidates.Count);
-                    return candidates[num];
+                    return candidates[rndNum.Next(0, candidates.Count)];
                 }
             }
         }
