@@ -531,8 +531,8 @@ namespace BeltaZa.Client.RichClient.Reminder
                 }
                 else
                 {
-                    Random rndNum = new Random();
-                    return candidates[rndNum.Next(0, candidates.Count)];
+                    Random random = new Random();
+                    return candidates[random.Next(0, candidates.Count)];
                 }
             }
         }
