@@ -709,19 +709,19 @@ namespace BeltaZa.Client.RichClient.Reminder
         {
             List<string> returnValue = new List<string>();
 
-            for (int count = 1; count <= 7; count++)
+            for (int day = 1; day <= 7; day++)
             {
-                for (int internalCount = 0; internalCount <= 23; internalCount++)
+                for (int hour = 0; hour <= 23; hour++)
                 {
-                    for (int internalCount2 = 0; internalCount2 < 2; internalCount2++)
+                    for (int halfHour = 0; halfHour < 2; halfHour++)
                     {
-                        if (internalCount2 == 0)
+                        if (halfHour == 0)
                         {
-                            returnValue.Add(count + "|" + internalCount + "|" + 0);
+                            returnValue.Add(day + "|" + hour + "|" + 0);
                         }
                         else
                         {
-                            returnValue.Add(count + "|" + internalCount + "|" + 30);
+                            returnValue.Add(day + "|" + hour + "|" + 30);
                         }
                     }
                 }
