@@ -755,12 +755,12 @@ namespace BeltaZa.Client.RichClient.Reminder
                 items = DataAccess.ScheduleMiniBreak;
             }
 
-            foreach (RichClientRef.ScheduleWrapper times in items)
+            foreach (RichClientRef.ScheduleWrapper time in items)
             {
-                if ((int)times.Day + 1 == day)
+                if ((int)time.Day + 1 == day)
                 {
                     DateTime triggerTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
-                        times.Time.Hour, times.Time.Minute, 0);
+                        time.Time.Hour, time.Time.Minute, 0);
                     if (periodic > triggerTime
                         && periodic < triggerTime.AddMinutes(15))
                     {
@@ -783,9 +783,9 @@ namespace BeltaZa.Client.RichClient.Reminder
                 Trace("BuildScheduledTimes - Session");
                 foreach (RichClientRef.ScheduleWrapper time in DataAccess.Schedule)
                 {
-                    TimeSpan time2 = new TimeSpan(time.Time.Hour, time.Time.Minute, 0);
-                    returnValue.Add(time.Day + "|" + time2.Hours + "|" + time2.Minutes);
-                    Trace(time.Day + "|" + time2.Hours + "|" + time2.Minutes);
+                    TimeSpan timeOfDay = new TimeSpan(time.Time.Hour, time.Time.Minute, 0);
+                    returnValue.Add(time.Day + "|" + timeOfDay.Hours + "|" + timeOfDay.Minutes);
+                    Trace(time.Day + "|" + timeOfDay.Hours + "|" + timeOfDay.Minutes);
                 }
             }
             else
@@ -793,9 +793,9 @@ namespace BeltaZa.Client.RichClient.Reminder
                 Trace("BuildScheduledTimes - Micro");
                 foreach (RichClientRef.ScheduleWrapper time in DataAccess.ScheduleMiniBreak)
                 {
-                    TimeSpan time2 = new TimeSpan(time.Time.Hour, time.Time.Minute, 0);
-                    returnValue.Add(time.Day + "|" + time2.Hours + "|" + time2.Minutes);
-                    Trace(time.Day + "|" + time2.Hours + "|" + time2.Minutes);
+                    TimeSpan timeOfDay = new TimeSpan(time.Time.Hour, time.Time.Minute, 0);
+                    returnValue.Add(time.Day + "|" + timeOfDay.Hours + "|" + timeOfDay.Minutes);
+                    Trace(time.Day + "|" + timeOfDay.Hours + "|" + timeOfDay.Minutes);
                 }
             }
             return returnValue;
