@@ -115,11 +115,11 @@ namespace BeltaZa.Client.Tests
                 try
                 {
                     LoadProfile(new[] { new ScheduleWrapper { Day = today, Time = noon } });
-                    Assert.Equal(true, Call(form, "CalendarPerodicWithinScheduledTime", true, noon.AddMinutes(5)));
-                    Assert.Equal(false, Call(form, "CalendarPerodicWithinScheduledTime", true, noon.AddMinutes(20)));
+                    Assert.Equal(true, Call(form, "CalendarPeriodicWithinScheduledTime", true, noon.AddMinutes(5)));
+                    Assert.Equal(false, Call(form, "CalendarPeriodicWithinScheduledTime", true, noon.AddMinutes(20)));
 
                     LoadProfile(new[] { new ScheduleWrapper { Day = yesterday, Time = noon } });
-                    Assert.Equal(false, Call(form, "CalendarPerodicWithinScheduledTime", true, noon.AddMinutes(5)));
+                    Assert.Equal(false, Call(form, "CalendarPeriodicWithinScheduledTime", true, noon.AddMinutes(5)));
                 }
                 finally
                 {

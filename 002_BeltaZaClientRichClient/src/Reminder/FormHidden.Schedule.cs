@@ -734,7 +734,7 @@ namespace BeltaZa.Client.RichClient.Reminder
         /// <param name="session">Are we dealing with a session or a break?</param>
         /// <param name="periodic">The focus date and time</param>
         /// <returns>Whether the current values are within a window of a calendar event</returns>
-        private bool CalendarPerodicWithinScheduledTime(bool session, DateTime periodic)
+        private bool CalendarPeriodicWithinScheduledTime(bool session, DateTime periodic)
         {
             int day = (int)DateTime.Now.DayOfWeek;
             if (day == 0)
