@@ -932,11 +932,11 @@ namespace BeltaZa.Client.RichClient.Reminder
 		/// <summary>
 		/// Converts a numbering figure (1,2,..) into its positional numeric(1st,2nd,..)
 		/// </summary>
-		/// <param name="postition">The integer to convert</param>
+		/// <param name="position">The integer to convert</param>
 		/// <returns>The positional numeric</returns>
-		private string FunctionRetrievePositionalNumeric(int postition)
+		private string FunctionRetrievePositionalNumeric(int position)
 		{
-			string pos = postition.ToString();
+			string pos = position.ToString();
 
 			// The teens are checked first, so 11, 12, 13 and 112 get "th", while 21 gives "21st".
 			// A value of 0 gives "0th", and -2 gives "-2nd".
