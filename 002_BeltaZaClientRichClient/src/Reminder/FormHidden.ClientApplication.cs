@@ -764,8 +764,8 @@ namespace BeltaZa.Client.RichClient.Reminder
 		/// <returns>A string holding the textual description</returns>
 		private string FunctionConvertTimespanToText(System.TimeSpan difference)
 		{
-			bool KeepGoing = false;
-			bool ExitLoop = false;
+			bool HasDays = false;
+			bool HasHours = false;
 			System.Text.StringBuilder Converted = new System.Text.StringBuilder();
 
 			// Configure the absolute minimum
@@ -779,7 +779,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 					Converted.Append(" days");
 				}
 				Converted.Append(", ");
-				KeepGoing = true;
+				HasDays = true;
 			}
 			if (difference.Hours > 0)
 			{
@@ -791,11 +791,11 @@ namespace BeltaZa.Client.RichClient.Reminder
 					Converted.Append(" hrs");
 				}
 				Converted.Append(", ");
-				ExitLoop = true;
+				HasHours = true;
 			}
 			// When both days and hours are present, the trailing ", " is dropped and minutes are
 			// omitted. For example, 1 d 2 h 5 m gives "1 day, 2 hrs".
-			if (KeepGoing == true && ExitLoop == true)
+			if (HasDays == true && HasHours == true)
 			{
 				Converted.Remove(Converted.Length - 2, 2);
 			}
