@@ -228,10 +228,10 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // The real trigger is swapped out only for this call and put back afterwards, so
                 // the demonstration does not change what the reminder engine treats as the live
                 // trigger. The restore runs only once ExecuteTriggerAction returns.
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveMouse;
                 ExecuteTriggerAction("session", true);
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -249,10 +249,10 @@ namespace BeltaZa.Client.RichClient.Reminder
             }
             else
             {
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboard;
                 ExecuteTriggerAction("session", true);
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -440,7 +440,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // as a demonstration.
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.PeriodicInterval;
                 DisplayReminderEmulatePause();
 
@@ -450,7 +450,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 // The live trigger is put back first. Only then is the demonstrated trigger
                 // recorded, so later code can tell which kind was emulated.
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.PeriodicInterval;
             }
@@ -474,7 +474,7 @@ namespace BeltaZa.Client.RichClient.Reminder
                 // Must set time of day that reminder is expected.
                 lastScheduledTime = FunctionRoundDateToHalfHour(DateTime.Now);
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ScheduledTimes;
                 DisplayReminderEmulatePause();
 
@@ -482,7 +482,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("session", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.ScheduledTimes;
             }
@@ -503,7 +503,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboard;
                 DisplayReminderEmulatePause();
 
@@ -511,7 +511,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("session", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.ActiveKeyboard;
             }
@@ -532,7 +532,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveMouse;
                 DisplayReminderEmulatePause();
 
@@ -540,7 +540,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("session", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.ActiveMouse;
             }
@@ -566,7 +566,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboardOrMouse;
                 DisplayReminderEmulatePause();
 
@@ -574,7 +574,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("session", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.ActiveKeyboardOrMouse;
             }
@@ -595,7 +595,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboardAndMouse;
                 DisplayReminderEmulatePause();
 
@@ -603,7 +603,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("session", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.ActiveKeyboardAndMouse;
             }
@@ -624,7 +624,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ContinuousActivity;
                 // Continuous activity is measured from the moment of the click.
                 timeWithoutBreakDate = DateTime.Now;
@@ -633,7 +633,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("micropause", true); // Force use of micropause
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
 
                 lastEmulateTriggerAction = Enums.TriggerAction.ContinuousActivity;
             }
@@ -664,14 +664,14 @@ namespace BeltaZa.Client.RichClient.Reminder
                     // unlike the session items.
                     emulating = true;
 
-                    Enums.TriggerAction secondTrigger = lastTriggerAction;
+                    Enums.TriggerAction savedTrigger = lastTriggerAction;
                     lastTriggerAction = Enums.TriggerAction.PeriodicInterval;
                     DisplayReminderEmulatePause();
                     GlobalVariables.MainForm.ReminderAdjustAction("micropause");
 
                     ExecuteTriggerAction("micropause", true);
 
-                    lastTriggerAction = secondTrigger;
+                    lastTriggerAction = savedTrigger;
                 }
             }
         }
@@ -691,14 +691,14 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboard;
                 DisplayReminderEmulatePause();
                 GlobalVariables.MainForm.ReminderAdjustAction("micropause");
 
                 ExecuteTriggerAction("micropause", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -717,14 +717,14 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveMouse;
                 DisplayReminderEmulatePause();
                 GlobalVariables.MainForm.ReminderAdjustAction("micropause");
 
                 ExecuteTriggerAction("micropause", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -746,14 +746,14 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboardOrMouse;
                 DisplayReminderEmulatePause();
                 GlobalVariables.MainForm.ReminderAdjustAction("micropause");
 
                 ExecuteTriggerAction("micropause", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -772,14 +772,14 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ActiveKeyboardAndMouse;
                 DisplayReminderEmulatePause();
                 GlobalVariables.MainForm.ReminderAdjustAction("micropause");
 
                 ExecuteTriggerAction("micropause", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -798,7 +798,7 @@ namespace BeltaZa.Client.RichClient.Reminder
             {
                 emulating = true;
 
-                Enums.TriggerAction secondTrigger = lastTriggerAction;
+                Enums.TriggerAction savedTrigger = lastTriggerAction;
                 lastTriggerAction = Enums.TriggerAction.ContinuousActivity;
                 timeWithoutBreakDate = DateTime.Now;
                 DisplayReminderEmulatePause();
@@ -807,7 +807,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
                 ExecuteTriggerAction("session", true);
 
-                lastTriggerAction = secondTrigger;
+                lastTriggerAction = savedTrigger;
             }
         }
 
@@ -851,12 +851,12 @@ namespace BeltaZa.Client.RichClient.Reminder
         {
             // This item has no download check, and it runs both the trigger and the session
             // reminder.
-            Enums.TriggerAction secondTrigger = lastTriggerAction;
+            Enums.TriggerAction savedTrigger = lastTriggerAction;
             lastTriggerAction = Enums.TriggerAction.PeriodicInterval;
             GlobalVariables.MainForm.ReminderAdjustAction("session");
             ExecuteTriggerAction("session", true);
             ExecuteSessionReminder();
-            lastTriggerAction = secondTrigger;
+            lastTriggerAction = savedTrigger;
             lastEmulateTriggerAction = Enums.TriggerAction.PeriodicInterval;
         }
 
