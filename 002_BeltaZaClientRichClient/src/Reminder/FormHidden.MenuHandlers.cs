@@ -1061,11 +1061,11 @@ namespace BeltaZa.Client.RichClient.Reminder
 
             if (GlobalVariables.MainForm != null)
             {
-                LiveUpdateWrapper[] result = DataAccess.RetrieveLiveUpdates();
+                LiveUpdateWrapper[] liveUpdates = DataAccess.RetrieveLiveUpdates();
                 // Live updates are shown only once per welcome cycle. The branch sets
                 // lastTriggerAction to WelcomeMessage, so the next double-click falls through to
                 // the welcome-complete branch.
-                if (result != null && result.Length > 0 &&
+                if (liveUpdates != null && liveUpdates.Length > 0 &&
                     lastTriggerAction != Enums.TriggerAction.WelcomeMessage && lastTriggerAction != Enums.TriggerAction.WelcomeMessageComplete)
                 {
                     lastTriggerAction = Enums.TriggerAction.WelcomeMessage;
