@@ -1196,11 +1196,11 @@ namespace BeltaZa.Client.RichClient.Reminder
         /// <returns>Resource name.</returns>
         private string RetrieveResourcePathFromUrl(string url)
         {
-            string[] content = url.Split('/');
+            string[] segments = url.Split('/');
             // Returns whatever follows the last '/'. For example, "a/b/c.png" gives "c.png". A
             // string with no '/' is returned whole, a trailing '/' gives an empty string, and a
             // null url throws.
-            return content[content.Length - 1];
+            return segments[segments.Length - 1];
         }
         /// <summary>
         /// Retrieve common resource path from AppData folder.
