@@ -429,7 +429,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 			bool UnscheduledLaunch = false;
 
 			// Split out the arguments passed (recycled)
-			string[] cmdSpawnClientApplication = cmdLineArgs.Split(' ');
+			string[] arguments = cmdLineArgs.Split(' ');
 
 			// Ensure the icon remains static during all operations
 			if (this.iconAnimateTimer.Enabled)
@@ -446,7 +446,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 
 			// Every argument is processed in order, so several switches can combine. Unknown
 			// arguments are ignored.
-			foreach (var arg in cmdSpawnClientApplication)
+			foreach (var arg in arguments)
 			{
 				switch (arg)
 				{
