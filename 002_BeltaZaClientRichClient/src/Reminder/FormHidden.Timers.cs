@@ -783,15 +783,13 @@ namespace BeltaZa.Client.RichClient.Reminder
         {
             // No floor is applied here. The setting must be at least 1 minute because
             // Timer.Interval rejects 0, and at most 35791 to fit in int.
-            int int32_Millisecs = DataAccess.MicroControl__Interval * 60000;
-            return int32_Millisecs;
+            return DataAccess.MicroControl__Interval * 60000;
         }
 
         private int TimerGetBulletbreakInterval()
         {
             // Same range as the micropause interval: at least 1 minute and at most 35791.
-            int int32_Millisecs = DataAccess.BulletControl__Interval * 60000;
-            return int32_Millisecs;
+            return DataAccess.BulletControl__Interval * 60000;
         }
 
         private void SystemTraySessionEnabled(bool visible)
