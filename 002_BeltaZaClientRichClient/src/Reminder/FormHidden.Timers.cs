@@ -823,12 +823,10 @@ namespace BeltaZa.Client.RichClient.Reminder
 
         private void SystemTrayMenuText()
         {
-            bool messageWaiting = msgReceived;
-
             // Without an attached context menu, the read-message item is left as it is.
             if (sysTrayIcon.ContextMenuStrip != null)
             {
-                if (messageWaiting)
+                if (msgReceived)
                 {
                     this.systemTrayMenuReadMessage.Visible = true;
                 }
