@@ -412,8 +412,7 @@ namespace BeltaZa.Client.RichClient.Reminder
 			}
 
 			// The form is created and stored here but not shown.
-			Main ClientApplication = new Main(LocationStartup.ToString());
-			GlobalVariables.MainForm = ClientApplication;
+			GlobalVariables.MainForm = new Main(LocationStartup.ToString());
 			GlobalVariables.MainFormStarted = DateTime.Now;
 		}
 
