@@ -31,13 +31,13 @@ namespace WSSoapCompression
 
 		public CompressionLevels CompressionLevel
 		{
-			get { return _comrpessionLevel; }
-			set { _comrpessionLevel = value; }
+			get { return _compressionLevel; }
+			set { _compressionLevel = value; }
 
 		}
 
 		private int		_priority = 0;
-		private CompressionLevels _comrpessionLevel = CompressionLevels.None;
+		private CompressionLevels _compressionLevel = CompressionLevels.None;
 
 		public WSCompression()
 		{
@@ -45,7 +45,7 @@ namespace WSSoapCompression
 
 		public WSCompression(CompressionLevels level)
 		{
-			_comrpessionLevel = level;
+			_compressionLevel = level;
 		}
 	}
 
