@@ -14,7 +14,7 @@ namespace BeltaZa.Framework.Universal
         {
             // DayOfWeek counts from Sunday as 0, so Sunday gives 0 and Saturday gives 6/7 (about
             // 0.857). This differs from the Monday-start weeks used elsewhere in this class.
-            return Convert.ToDecimal((decimal)(Convert.ToInt32(dat.DayOfWeek)) / 7);
+            return (decimal)(Convert.ToInt32(dat.DayOfWeek)) / 7;
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace BeltaZa.Framework.Universal
             DateTime currentmonth = new DateTime(dat.Year, dat.Month, 1);
             currentmonth = currentmonth.AddMonths(1);
             nextmonth = currentmonth.AddDays(-1);
-            return Convert.ToDecimal((decimal)(Convert.ToInt32(dat.Day)) / (decimal)(nextmonth.Day));
+            return (decimal)(dat.Day) / (decimal)(nextmonth.Day);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace BeltaZa.Framework.Universal
         /// <param name="dat">Date in the year</param>
         public static decimal PercentageYearComplete(DateTime dat)
         {
-            return Convert.ToDecimal((decimal)(Convert.ToInt32(dat.DayOfYear)) / (decimal)(new DateTime(dat.Year, 12, 31).DayOfYear));
+            return (decimal)(dat.DayOfYear) / (decimal)(new DateTime(dat.Year, 12, 31).DayOfYear);
         }
 
         /// <summary>
