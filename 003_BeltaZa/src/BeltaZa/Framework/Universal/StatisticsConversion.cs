@@ -26,11 +26,11 @@ namespace BeltaZa.Framework.Universal
             // Going to the first of next month and back one day gives the last day of the month.
             // For the 15th of a 30-day month that is 15/30 = 0.5, and the last day gives exactly
             // 1.
-            DateTime nextmonth;
+            DateTime lastDayOfMonth;
             DateTime currentmonth = new DateTime(dat.Year, dat.Month, 1);
             currentmonth = currentmonth.AddMonths(1);
-            nextmonth = currentmonth.AddDays(-1);
-            return (decimal)(dat.Day) / (decimal)(nextmonth.Day);
+            lastDayOfMonth = currentmonth.AddDays(-1);
+            return (decimal)(dat.Day) / (decimal)(lastDayOfMonth.Day);
         }
 
         /// <summary>
@@ -51,11 +51,11 @@ namespace BeltaZa.Framework.Universal
             // The period length and its start come from today's quarter, not from the quarter of
             // dat. The result is measured against the current quarter.
             TimeSpan TotalDaysInPeriod = ToEndDate(StatisticsHistory.CurrentQuarter).Subtract(ToStartDate(StatisticsHistory.CurrentQuarter));
-            TimeSpan DaysIntoHalfyear = dat.Subtract(ToStartDate(StatisticsHistory.CurrentQuarter));
+            TimeSpan DaysIntoQuarter = dat.Subtract(ToStartDate(StatisticsHistory.CurrentQuarter));
 
             // The length runs from the quarter start to the start of the next quarter, so the last
             // day before that boundary gives slightly under 1.
-            return Convert.ToDecimal(DaysIntoHalfyear.TotalDays / TotalDaysInPeriod.TotalDays);
+            return Convert.ToDecimal(DaysIntoQuarter.TotalDays / TotalDaysInPeriod.TotalDays);
         }
 
         /// <summary>
@@ -502,14 +502,14 @@ namespace BeltaZa.Framework.Universal
         public static DateTime PastCalendarWeek(DayOfWeek startingDay)
         {
             /* start by taking today, and moving back to last info-day. so it is not a rolling week.*/
-            DateTime sunday = DateTime.Now.AddDays(-7);
-            // sunday is a date seven days back, not necessarily a Sunday. daysOffset is zero or
-            // negative.
-            int daysOffset = DaysPastStartWeek(sunday, startingDay);
+            DateTime weekStart = DateTime.Now.AddDays(-7);
+            // weekStart is at first the date seven days back, on any day of the week. daysOffset is
+            // zero or negative.
+            int daysOffset = DaysPastStartWeek(weekStart, startingDay);
 
-            sunday = sunday.AddDays(daysOffset);
+            weekStart = weekStart.AddDays(daysOffset);
 
-            return StripTime(sunday);
+            return StripTime(weekStart);
         }
 
         /// <summary>
@@ -519,15 +519,15 @@ namespace BeltaZa.Framework.Universal
         public static DateTime PastCalendarWeekFixed(DayOfWeek startingDay)
         {
             /* start by taking today, and moving back to last info-day. so it is not a rolling week.*/
-            DateTime sunday = DateTime.Now.AddDays(-7);
+            DateTime weekStart = DateTime.Now.AddDays(-7);
             // Stepping back seven days and then to the week's first day gives the start of last
             // week. From a Wednesday with a Monday start, this goes back to last Wednesday and
             // then to the Monday two days before it.
-            int daysOffset = DaysPastStartWeek(sunday, startingDay);
+            int daysOffset = DaysPastStartWeek(weekStart, startingDay);
 
-            sunday = sunday.AddDays(daysOffset);
+            weekStart = weekStart.AddDays(daysOffset);
 
-            return StripTime(sunday);
+            return StripTime(weekStart);
         }
 
         public static DateTime PastCalendarWeek(DayOfWeek startingDay, int weeks)
@@ -549,8 +549,8 @@ namespace BeltaZa.Framework.Universal
             // The offset is 0 to -6, so adding it lands on the most recent startingDay, today
             // included.
             int daysOffset = DaysPastStartWeek(DateTime.Now, startingDay);
-            DateTime sunday = DateTime.Now.AddDays(daysOffset);
-            return StripTime(sunday);
+            DateTime weekStart = DateTime.Now.AddDays(daysOffset);
+            return StripTime(weekStart);
         }
 
         /// <summary>
