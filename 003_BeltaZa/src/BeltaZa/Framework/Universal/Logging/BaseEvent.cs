@@ -119,78 +119,78 @@ namespace BeltaZa.Framework.Universal.Logging
         /// </summary>
         public string GenerateBaseEventLogText()
         {
-            StringBuilder s = new StringBuilder();
-            s.Append("Event message: ");
-            s.Append(Message);
-            s.Append(Environment.NewLine);
-            s.Append(Environment.NewLine);
+            StringBuilder logText = new StringBuilder();
+            logText.Append("Event message: ");
+            logText.Append(Message);
+            logText.Append(Environment.NewLine);
+            logText.Append(Environment.NewLine);
             
-            s.Append("Context");
-            s.Append(Environment.NewLine);
-            s.Append("---------------------");
-            s.Append(Environment.NewLine);
-            s.Append("Source: ");
-            s.Append(Source);
-            s.Append(Environment.NewLine);
-            s.Append("Application type: ");
+            logText.Append("Context");
+            logText.Append(Environment.NewLine);
+            logText.Append("---------------------");
+            logText.Append(Environment.NewLine);
+            logText.Append("Source: ");
+            logText.Append(Source);
+            logText.Append(Environment.NewLine);
+            logText.Append("Application type: ");
             
             // A LogSource other than these three leaves the text after "Application type: " empty.
             switch (LogSource) 
             {
                 case LogSource.Server:
-                    s.Append("Server");
+                    logText.Append("Server");
                     break;
                 case LogSource.Client:
-                    s.Append("Client");
+                    logText.Append("Client");
                     break;
                 case LogSource.Management:
-                    s.Append("Management");
+                    logText.Append("Management");
                     break;
             }
             
-            s.Append(Environment.NewLine);
-            s.Append("Machine name: ");
-            s.Append(MachineName);
-            s.Append(Environment.NewLine);
-            s.Append("Process name: ");
-            s.Append(ProcessName);
-            s.Append(Environment.NewLine);
-            s.Append("User name: ");
-            s.Append(User);
-            s.Append(Environment.NewLine);
-            s.Append("IP address: ");
-            s.Append(IpAddress);
-            s.Append(Environment.NewLine);
-            s.Append("Event date: ");
-            s.Append(TimeStamp.ToString());
-            s.Append(Environment.NewLine);
+            logText.Append(Environment.NewLine);
+            logText.Append("Machine name: ");
+            logText.Append(MachineName);
+            logText.Append(Environment.NewLine);
+            logText.Append("Process name: ");
+            logText.Append(ProcessName);
+            logText.Append(Environment.NewLine);
+            logText.Append("User name: ");
+            logText.Append(User);
+            logText.Append(Environment.NewLine);
+            logText.Append("IP address: ");
+            logText.Append(IpAddress);
+            logText.Append(Environment.NewLine);
+            logText.Append("Event date: ");
+            logText.Append(TimeStamp.ToString());
+            logText.Append(Environment.NewLine);
 
             // Null and empty both skip the additional properties section.
             if ((object)AdditionalProperties != null)
             {
                 if (AdditionalProperties != string.Empty)
                 {
-                    s.Append(Environment.NewLine);
-                    s.Append("Additional properties");
-                    s.Append(Environment.NewLine);
-                    s.Append("---------------------");
-                    s.Append(Environment.NewLine);
+                    logText.Append(Environment.NewLine);
+                    logText.Append("Additional properties");
+                    logText.Append(Environment.NewLine);
+                    logText.Append("---------------------");
+                    logText.Append(Environment.NewLine);
 
                     NameValueCollection col = AdditionalPropertiesToCollection();
 
-                    foreach (string str in col.AllKeys)
+                    foreach (string key in col.AllKeys)
                     {
-                        s.Append(str);
-                        s.Append(": ");
+                        logText.Append(key);
+                        logText.Append(": ");
                         // When a key appears more than once, NameValueCollection returns its
                         // values joined by commas.
-                        s.Append(col[str].ToString());
-                        s.Append(Environment.NewLine);
+                        logText.Append(col[key].ToString());
+                        logText.Append(Environment.NewLine);
                     }
                 }
             }
 
-            return s.ToString();
+            return logText.ToString();
         }
 
         /// <summary>
@@ -231,24 +231,24 @@ namespace BeltaZa.Framework.Universal.Logging
         /// </summary>
         public string AdditionalPropertiesFromCollection(NameValueCollection col)
         {
-            StringBuilder s = new StringBuilder();
+            StringBuilder propertiesText = new StringBuilder();
 
-            foreach (string str in col.AllKeys)
+            foreach (string key in col.AllKeys)
             {
-                s.Append(EscapeSeparator(str));
-                s.Append("|");
-                s.Append(EscapeSeparator(col[str]));
-                s.Append("|");
+                propertiesText.Append(EscapeSeparator(key));
+                propertiesText.Append("|");
+                propertiesText.Append(EscapeSeparator(col[key]));
+                propertiesText.Append("|");
             }
 
-            if (s.Length > 0)
+            if (propertiesText.Length > 0)
             {
                 // Drop the trailing separator so the output matches the format written by
                 // AddAdditionalProperty. An empty collection gives an empty string.
-                s.Remove(s.Length - 1, 1);
+                propertiesText.Remove(propertiesText.Length - 1, 1);
             }
 
-            return s.ToString();
+            return propertiesText.ToString();
         }
 
         /// <summary>
