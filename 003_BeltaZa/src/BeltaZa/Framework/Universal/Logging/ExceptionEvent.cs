@@ -169,15 +169,15 @@ namespace BeltaZa.Framework.Universal.Logging
         public static string StackTraceToString(System.Diagnostics.StackTrace st)
         {
 
-            StringBuilder msg = new StringBuilder();
+            StringBuilder traceText = new StringBuilder();
             if (st != null)
             {
 
                 for (int i = 0; i < st.FrameCount; i++)
                 {
-                    System.Diagnostics.StackFrame sf = st.GetFrame(i);
+                    System.Diagnostics.StackFrame frame = st.GetFrame(i);
                     StringBuilder frameText = new StringBuilder();
-                    MemberInfo method = sf.GetMethod();
+                    MemberInfo method = frame.GetMethod();
 
                     frameText.Append("   ");
                     frameText.Append(method.DeclaringType.Namespace);
@@ -188,14 +188,14 @@ namespace BeltaZa.Framework.Universal.Logging
                     frameText.Append("(");
                     // Counts parameters so the comma goes only between them, as in "(Int32 a,
                     // String b)".
-                    int methodParameters   = 0;
-                    foreach(ParameterInfo p in sf.GetMethod().GetParameters() )
+                    int parameterCount   = 0;
+                    foreach(ParameterInfo parameter in frame.GetMethod().GetParameters() )
                     {
-                        methodParameters++;
-                        if (methodParameters > 1) frameText.Append(", ");
-                        frameText.Append(p.ParameterType.Name);
+                        parameterCount++;
+                        if (parameterCount > 1) frameText.Append(", ");
+                        frameText.Append(parameter.ParameterType.Name);
                         frameText.Append(" ");
-                        frameText.Append(p.Name);
+                        frameText.Append(parameter.Name);
                     }
                     frameText.Append(")");
                     frameText.Append(Environment.NewLine);
@@ -204,35 +204,35 @@ namespace BeltaZa.Framework.Universal.Logging
                     // Without a file name, which happens when there is no symbol information, only
                     // the native offset is shown. It is padded to at least five digits, so 42
                     // becomes "00042".
-                    if (sf.GetFileName() == null)
+                    if (frame.GetFileName() == null)
                     {
                         frameText.Append(": N ");
-                        frameText.Append(string.Format("{0:#00000}", sf.GetNativeOffset()));
+                        frameText.Append(string.Format("{0:#00000}", frame.GetNativeOffset()));
                     }
                     else
                     {
                         // Only the file name is kept, not its folder.
-                        frameText.Append(System.IO.Path.GetFileName(sf.GetFileName()));
+                        frameText.Append(System.IO.Path.GetFileName(frame.GetFileName()));
                         frameText.Append(": line ");
-                        frameText.Append(string.Format("{0:#0000}", sf.GetFileLineNumber()));
+                        frameText.Append(string.Format("{0:#0000}", frame.GetFileLineNumber()));
                         frameText.Append(", col ");
-                        frameText.Append(string.Format("{0:#00}",sf.GetFileColumnNumber()));
+                        frameText.Append(string.Format("{0:#00}",frame.GetFileColumnNumber()));
                         // An IL offset of -1 means unknown, so the IL part is left out.
-                        if (sf.GetILOffset() != -1)
+                        if (frame.GetILOffset() != -1)
                         {
                             frameText.Append(", IL ");
-                            frameText.Append(string.Format("{0:#0000}",sf.GetILOffset()));
+                            frameText.Append(string.Format("{0:#0000}",frame.GetILOffset()));
                         }
                     }
 
                     frameText.Append(Environment.NewLine);
 
-                    msg.Append(frameText.ToString());
+                    traceText.Append(frameText.ToString());
 
                 }
             }
 
-            return msg.ToString();
+            return traceText.ToString();
 
         }
         
