@@ -218,7 +218,7 @@ namespace BeltaZa.Framework.Universal.Logging
                         frameText.Append(", col ");
                         frameText.Append(string.Format("{0:#00}",frame.GetFileColumnNumber()));
                         // An IL offset of -1 means unknown, so the IL part is left out.
-                        if (frame.GetILOffset() != -1)
+                        if (frame.GetILOffset() != System.Diagnostics.StackFrame.OFFSET_UNKNOWN)
                         {
                             frameText.Append(", IL ");
                             frameText.Append(string.Format("{0:#0000}",frame.GetILOffset()));
