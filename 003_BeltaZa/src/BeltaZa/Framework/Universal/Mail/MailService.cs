@@ -59,11 +59,11 @@ namespace BeltaZa.Framework.Universal.Mail
                 smtp.Credentials = new NetworkCredential(smtpUser, smtpPassword);
             }
             System.Net.Mime.ContentType ct = new System.Net.Mime.ContentType("text/calendar");
-            System.Net.Mail.Attachment v = System.Net.Mail.Attachment.CreateAttachmentFromString(calendarBody, ct);
-            v.TransferEncoding = System.Net.Mime.TransferEncoding.Base64;
-            v.Name = calendarName;
+            System.Net.Mail.Attachment calendarAttachment = System.Net.Mail.Attachment.CreateAttachmentFromString(calendarBody, ct);
+            calendarAttachment.TransferEncoding = System.Net.Mime.TransferEncoding.Base64;
+            calendarAttachment.Name = calendarName;
 
-            msg.Attachments.Add(v);
+            msg.Attachments.Add(calendarAttachment);
 
             smtp.Send(msg);
         }
@@ -91,11 +91,11 @@ namespace BeltaZa.Framework.Universal.Mail
             // to create an attachment from a string...
 
             System.Net.Mime.ContentType ct = new System.Net.Mime.ContentType("text/calendar");
-            System.Net.Mail.Attachment v = System.Net.Mail.Attachment.CreateAttachmentFromString(calendarBody, ct);
-            v.TransferEncoding = System.Net.Mime.TransferEncoding.Base64;
-            v.Name = calendarName;
+            System.Net.Mail.Attachment calendarAttachment = System.Net.Mail.Attachment.CreateAttachmentFromString(calendarBody, ct);
+            calendarAttachment.TransferEncoding = System.Net.Mime.TransferEncoding.Base64;
+            calendarAttachment.Name = calendarName;
 
-            msg.Attachments.Add(v);
+            msg.Attachments.Add(calendarAttachment);
 
             smtp.Send(msg);
         }
