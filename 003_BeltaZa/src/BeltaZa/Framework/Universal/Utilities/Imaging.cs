@@ -9,7 +9,7 @@ namespace BeltaZa.Framework.Universal.Utilities
         public static Bitmap CreateThumbnail(string pOriginalFilePath, int pThumbnailWidth, int pThumbnailHeight)
         {
 
-            Bitmap _thumbnailImage = null;
+            Bitmap thumbnailImage = null;
             Bitmap originalBMP = null;
 
 
@@ -42,9 +42,9 @@ namespace BeltaZa.Framework.Universal.Utilities
                 }
 
 
-                _thumbnailImage = new Bitmap(thumbnailWidth, thumbnailHeight);
+                thumbnailImage = new Bitmap(thumbnailWidth, thumbnailHeight);
 
-                using Graphics g = Graphics.FromImage(_thumbnailImage);
+                using Graphics g = Graphics.FromImage(thumbnailImage);
                 g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                 g.FillRectangle(Brushes.White, 0, 0, thumbnailWidth, thumbnailHeight);
                 g.DrawImage(originalBMP, 0, 0, thumbnailWidth, thumbnailHeight);
@@ -63,7 +63,7 @@ namespace BeltaZa.Framework.Universal.Utilities
 
 
 
-            return _thumbnailImage;
+            return thumbnailImage;
         }
     }
 }
