@@ -30,15 +30,13 @@ namespace BeltaZa.Framework.Universal.Utilities
                 {
                     resizePercent = ((decimal)pThumbnailWidth / (decimal)originalBMP.Width);
                     thumbnailWidth = pThumbnailWidth;
-                    decimal lnTemp = (decimal)originalBMP.Height * resizePercent;
-                    thumbnailHeight = (int)lnTemp;
+                    thumbnailHeight = (int)((decimal)originalBMP.Height * resizePercent);
                 }
                 else
                 {
                     resizePercent = ((decimal)pThumbnailHeight / (decimal)originalBMP.Height);
                     thumbnailHeight = pThumbnailHeight;
-                    decimal lnTemp = (decimal)originalBMP.Width * resizePercent;
-                    thumbnailWidth = (int)lnTemp;
+                    thumbnailWidth = (int)((decimal)originalBMP.Width * resizePercent);
                 }
 
 
