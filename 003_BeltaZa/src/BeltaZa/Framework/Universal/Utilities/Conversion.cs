@@ -24,9 +24,9 @@ namespace BeltaZa.Framework.Universal.Utilities
             return candidate.ToString();
         }
 
-        public static DateTime ToSafeDateTime(string pStartDate)
+        public static DateTime ToSafeDateTime(string candidate)
         {
-            return DateTime.Parse(pStartDate);
+            return DateTime.Parse(candidate);
         }
 
 
